@@ -470,10 +470,10 @@ public class Scene_RulerSelect : StateBaseClass
 		DialogManager.Instance.ShowSelectDialog("スペシャル消しゴムをロック"+System.Environment.NewLine+"(ゲーム再起動が必要)", delegate(bool result) {
 			if(result){
 				for (int i = 21; i < 25; i++) {
-					PlayerPrefs.SetString ("PREF_PUCK_OPEN"+i, EncDec.EncryptString (0.ToString (), "YOUR_SAVE_DATA_KEY"));
+					PlayerPrefs.SetString ("PREF_PUCK_OPEN"+i, EncDec.EncryptString (0.ToString (), GameSaveData.pass));
 				}
 				for (int i = 34; i < 38 ; i++) {
-					PlayerPrefs.SetString ("PREF_PUCK_OPEN"+i, EncDec.EncryptString (0.ToString (), "YOUR_SAVE_DATA_KEY"));
+					PlayerPrefs.SetString ("PREF_PUCK_OPEN"+i, EncDec.EncryptString (0.ToString (), GameSaveData.pass));
 				}
 			}
 		});
@@ -485,8 +485,8 @@ public class Scene_RulerSelect : StateBaseClass
 		DialogManager.Instance.SetLabel("はい", "いいえ", "Close");
 		DialogManager.Instance.ShowSelectDialog("チャレンジ用スペシャル消しゴムを解放", delegate(bool result) {
 			if(result){
-			PlayerPrefs.SetString ("PREF_PUCK_OPEN38", EncDec.EncryptString (1.ToString (), "YOUR_SAVE_DATA_KEY"));
-			PlayerPrefs.SetString ("PREF_PUCK_OPEN39", EncDec.EncryptString (1.ToString (), "YOUR_SAVE_DATA_KEY"));
+			PlayerPrefs.SetString ("PREF_PUCK_OPEN38", EncDec.EncryptString (1.ToString (), GameSaveData.pass));
+			PlayerPrefs.SetString ("PREF_PUCK_OPEN39", EncDec.EncryptString (1.ToString (), GameSaveData.pass));
 			}
 		});
 		}
@@ -497,8 +497,8 @@ public class Scene_RulerSelect : StateBaseClass
 		DialogManager.Instance.SetLabel("はい", "いいえ", "Close");
 		DialogManager.Instance.ShowSelectDialog("チャレンジ用スペシャル消しゴムをロック"+System.Environment.NewLine+"(ゲーム再起動が必要)", delegate(bool result) {
 			if(result){
-				PlayerPrefs.SetString ("PREF_PUCK_OPEN38", EncDec.EncryptString (0.ToString (), "YOUR_SAVE_DATA_KEY"));
-				PlayerPrefs.SetString ("PREF_PUCK_OPEN39", EncDec.EncryptString (0.ToString (), "YOUR_SAVE_DATA_KEY"));
+				PlayerPrefs.SetString ("PREF_PUCK_OPEN38", EncDec.EncryptString (0.ToString (), GameSaveData.pass));
+				PlayerPrefs.SetString ("PREF_PUCK_OPEN39", EncDec.EncryptString (0.ToString (), GameSaveData.pass));
 			}
 		});
 		}

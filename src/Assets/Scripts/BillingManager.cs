@@ -56,6 +56,8 @@ public class BillingManager : MonoBehaviour {
 	{
 		for( int n=0; n<mBillingSettings.Length; n++ ){
 			if ((mBillingSettings [n].SKU) == _sku ) {
+				int point = mBillingSettings [n].GetPoint;
+				BillingStore.Purchase( _sku, ( bool paid ) => { if( paid ) ShopPoint += point; } );
 				break;
 			}
 		}

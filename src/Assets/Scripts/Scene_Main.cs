@@ -132,7 +132,7 @@ public class Scene_Main : StateBaseClass {
 				DateTime counter = new DateTime(0);
 				counter = counter.AddSeconds((double)GameSaveData.GetSaveNowTime());
 				
-				TimeSpan timeSpan = new TimeSpan(counter.Day,counter.Hour,counter.Minute,counter.Second,counter.Millisecond);
+				TimeSpan timeSpan = new TimeSpan(counter.Day - 1,counter.Hour,counter.Minute,counter.Second,counter.Millisecond);
 				
 				stopWatch = new StopWatchWithOffset(timeSpan);
 				nowTimeText.text = new DateTime(0).Add(stopWatch.ElapsedTimeSpan).ToString("mm:ss.ff");

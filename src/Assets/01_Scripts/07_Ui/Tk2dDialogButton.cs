@@ -1,6 +1,4 @@
 using UnityEngine;
-using uTools;
-using Ramen;
 
 
 public class Tk2dDialogButton : MonoBehaviour

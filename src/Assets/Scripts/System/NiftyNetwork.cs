@@ -1654,10 +1654,10 @@ public class NiftyNetwork : SingletonCustom<NiftyNetwork>
 						//保存失敗時の処理
 						//エラー表示
 						Debug.Log( "GetTimeAsync:" + e2 );
-						if (callbackTime != null)
+						if (callbackServer != null)
 						{
-							returnTime.success = false;
-							callbackTime(returnTime);
+							returnServer.success = false;
+							callbackServer(returnServer);
 						}
 						accessFlg = false;
 						accessDialog.Hide();

@@ -604,6 +604,12 @@ public class ResultManager : StateBaseClass
         CheckEndlessRulerReleaseDialog();
     }
 
+    // 定規獲得ダイアログ(ResultRulerUnlock)を閉じた時
+    private void CheckUnlockRuler()
+    {
+        CheckEndlessRulerReleaseDialog();
+    }
+
     private void ShowNativeAd()
     {
         if (GameSaveData.GetPlayMode() == GameSaveData.PlayMode.ENDLESS)

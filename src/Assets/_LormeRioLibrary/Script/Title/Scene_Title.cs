@@ -708,6 +708,16 @@ public class Scene_Title : StateBaseClass
 		return true;
 	}
 	
+	/// <summary>
+	/// サーバーメッセージ確認後、チャレンジへ進む
+	/// </summary>
+	private void MoveChallengeStage()
+	{
+		isMoveChallengeStage						= true;
+		GameSaveData.SetPlayMode( GameSaveData.PlayMode.CHALLENGE );
+		SingletonCustom<SceneManager>.Instance.NextScene( SceneManager.SCENE_TYPE.MODE_SELECT );
+	}
+
 	private void RequestAppUpdate()
 	{
 		SingletonCustom<Tk2dDialogManager>.Instance.OpenDialog( "新しいアプリの" + Environment.NewLine + "バージョンがあります" + Environment.NewLine + "アップデートを" + Environment.NewLine + "お願いします", gameObject, "AppUpdate" );

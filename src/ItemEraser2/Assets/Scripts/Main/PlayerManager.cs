@@ -1158,7 +1158,7 @@ public class PlayerManager : SingletonCustom<PlayerManager> {
 	public void SetEraserStandBy(int _eraserNo){
 		mRuler[_eraserNo].STATE_STANDBY(0);
 	}
-	public bool IsEraserStandBy(int _eraserNo){
+	public bool IsEraserStandBy(int _eraserNo = 0){
 		return mRuler[_eraserNo].IsStandby();
 	}
 

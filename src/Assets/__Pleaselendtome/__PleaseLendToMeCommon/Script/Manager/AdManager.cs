@@ -712,7 +712,7 @@ public class AdManager : MonoBehaviour
 	/// <summary>
 	/// Show Combine Advertise
 	/// </summary>
-	public void ShowBanner(BANNER_POS _pos, bool _flg)
+	public void ShowBanner(BANNER_POS _pos, bool _flg = true)
 	{
 		if (Application.internetReachability != NetworkReachability.NotReachable && adInitFlg) {
 			switch (_pos) {
@@ -845,7 +845,7 @@ public class AdManager : MonoBehaviour
 		Application.OpenURL("http://line.naver.jp/R/msg/text/?" + WWW.EscapeURL(_text, System.Text.Encoding.UTF8));
 	}
 
-	public void ShowShareTwitter(string _text, string _path)
+	public void ShowShareTwitter(string _text, string _path = "")
 	{
 		Twitter.Post (_text + " #ねぇ、かして。", "", _path);
 	}

@@ -19,7 +19,7 @@ public class StopWatchWithOffset
     }
 
     // メソッド
-    public StopWatchWithOffset(System.TimeSpan offsetElapsedTimeSpan)
+    public StopWatchWithOffset(System.TimeSpan offsetElapsedTimeSpan = default(System.TimeSpan))
     {
         _offsetTimeSpan = offsetElapsedTimeSpan;
         _stopwatch = new System.Diagnostics.Stopwatch();

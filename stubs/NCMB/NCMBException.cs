@@ -1,0 +1,26 @@
+// Replacement for the NCMB (NIFTY Cloud mobile backend) SDK and server: in process, in memory.
+using System;
+using System.Collections.Generic;
+
+namespace NCMB
+{
+	//==================================================
+	// 応答のデリゲート
+	//==================================================
+	public delegate void NCMBCallback(NCMBException e);
+	public delegate void NCMBQueryCallback<T>(List<T> objList, NCMBException e);
+	public delegate void NCMBCountCallback(int count, NCMBException e);
+
+	/// サーバーが返したエラー
+	public class NCMBException : Exception
+	{
+		public string ErrorCode { get; private set; }
+		public string ErrorMessage { get; private set; }
+
+		public NCMBException(string errorCode, string errorMessage) : base(errorMessage)
+		{
+			ErrorCode = errorCode;
+			ErrorMessage = errorMessage;
+		}
+	}
+}

@@ -1,0 +1,12 @@
+// Stand-in for the Unity engine (UnityEngine): Screen (a 640x1136 portrait phone).
+namespace UnityEngine
+{
+	public enum ScreenOrientation { Unknown, Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight, AutoRotation }
+
+	public static class Screen
+	{
+		public static int width { get { return 640; } }
+		public static int height { get { return 1136; } }
+		public static ScreenOrientation orientation = ScreenOrientation.Portrait;
+	}
+}
