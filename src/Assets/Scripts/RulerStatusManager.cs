@@ -32,7 +32,7 @@ public static class RulerStatusManager
 		if( mRulerStatus == null ){
 			mRulerStatus = CreateTable( RULER_NUM );
 		}
-		return mRulerStatus[_no];
+		return mRulerStatus[Mathf.Clamp( _no, 0, RULER_NUM - 1 )];	// メインを抜ける時は NONE(-1) で呼ばれる
 	}
 
 	public static RulerStatus GetEndlessRulerStatus( int _no ) {
