@@ -15,6 +15,7 @@ namespace RulerFlick
 	{
 		public const float STEP_TIME = 0.5f;	// 一行ごとに回す時間
 		const int DRAG_FRAMES = 6;				// ドラッグの移動にかけるフレーム数
+		const float SECOND_FINGER_X = 60f;		// 二本指のドラッグの二本目の指の位置（一本目の右）
 		const float TITLE_WAIT_MAX = 30f;		// タイトルが出るまで待つ上限
 
 		//---------------------------------
@@ -51,7 +52,9 @@ namespace RulerFlick
 			Wire.Fill( sceneManager );
 
 			//============ 音・タッチ
-			Wire.Child<AudioManager>( root, "AudioManager" );
+			AudioManager audioManager = Wire.Child<AudioManager>( root, "AudioManager" );
+			audioManager.mBgmSource = Sounds( audioManager, "bgm_", typeof(AudioManager.BGM_INDEX), 120f );
+			audioManager.mSeSource = Sounds( audioManager, "se_", typeof(AudioManager.SE_INDEX), 0.3f );
 			Wire.Child<TouchManager>( root, "TouchManager" );
 
 			GirlVoiceManager voiceManager = Wire.Child<GirlVoiceManager>( root, "GirlVoiceManager" );
@@ -61,6 +64,7 @@ namespace RulerFlick
 				voiceList[girl].voiceSource = new AudioSource[(int)GirlVoiceManager.VOICE_INDEX.MAX_NUM];
 				for( int i = 0; i < voiceList[girl].voiceSource.Length; i++ ){
 					voiceList[girl].voiceSource[i] = Wire.Child<AudioSource>( girlVoice, ( (GirlVoiceManager.VOICE_INDEX)i ).ToString() );
+					voiceList[girl].voiceSource[i].clip = Clip( "voice_" + girl + "_" + (GirlVoiceManager.VOICE_INDEX)i, 3f );
 				}
 			}
 			Wire.Set( voiceManager, "voiceList", voiceList );
@@ -111,11 +115,32 @@ namespace RulerFlick
 			adManager.imNativeAdParam_1.adObj = NativeAd( adManager, 1 );
 			adManager.imNativeAdParam_2.adObj = NativeAd( adManager, 2 );
 			Wire.Fill( adManager, "mNativeHouseAd", 2, "mNativeHouseAdEn", 2 );
-			Wire.Fill( Wire.Child<BillingManager>( root, "BillingManager" ) );
+			// 課金（ストアに登録した商品と、買ったポイントを置くキー）
+			BillingManager billingManager = Wire.Child<BillingManager>( root, "BillingManager" );
+			billingManager.mBillingSettings = new BillingManager.BillingSetting[] { new BillingManager.BillingSetting { SKU = "point_1000", GetPoint = 1000 } };
+			billingManager.PointPrefsKey = "SHOP_POINT";
+			Wire.Fill( billingManager );
 			Wire.Fill( Wire.Child<GameCenterManagerCustom>( root, "GameCenterManagerCustom" ) );
 
 			root.SetActive( true );
 			return root;
+		}
+
+		// 音（音の名前の子に、その名前の空のクリップを付ける。MAX_NUM は除く）
+		static AudioSource[] Sounds( Component _parent, string _prefix, Type _index, float _length )
+		{
+			string[] names = Enum.GetNames( _index );
+			AudioSource[] sources = new AudioSource[names.Length - 1];
+			for( int i = 0; i < sources.Length; i++ ){
+				sources[i] = Wire.Child<AudioSource>( _parent, names[i] );
+				sources[i].clip = Clip( _prefix + names[i], _length );
+			}
+			return sources;
+		}
+
+		static AudioClip Clip( string _name, float _length )
+		{
+			return AudioClip.Create( _name, (int)( _length * 1000 ), 1, 1000, false );
 		}
 
 		// ネイティブ広告の枠（自社広告を出す。ゲージの動き方の曲線を一つ）
@@ -126,6 +151,12 @@ namespace RulerFlick
 			Wire.Fill( nativeAd );
 			nativeAd.mAdTex.gameObject.AddComponent<Button>();
 			nativeAd.mAdButton.gameObject.AddComponent<Button>();
+			// 枠に収まらない説明文は流す
+			nativeAd.mAdDescription.rectTransform.sizeDelta = new Vector2( 400f, 40f );
+			NativeAdTextScroll scroll = nativeAd.mAdDescription.gameObject.AddComponent<NativeAdTextScroll>();
+			Wire.Set( scroll, "mText", nativeAd.mAdDescription );
+			Wire.Set( scroll, "SCROLL_SPEED", 100f );
+			Wire.Set( scroll, "START_INTERVAL", 1f );
 			nativeAd.gameObject.SetActive( false );
 			return nativeAd;
 		}
@@ -137,6 +168,7 @@ namespace RulerFlick
 			for( int i = 0; i < _num; i++ ){
 				pages[i] = Wire.Child( _parent, _name + i, typeof(tk2dSprite) );
 				pages[i].GetComponent<tk2dSprite>().SetSprite( "help_image_" + i );
+				Wire.Child<TextMesh>( pages[i], "HelpPage" ).text = "ヘルプ " + ( i + 1 ) + "/" + _num;
 				pages[i].SetActive( false );
 			}
 			return pages;
@@ -196,7 +228,7 @@ namespace RulerFlick
 
 		//---------------------------------
 		// 一行を実行し、出力した文を返す（quit なら null）。wait 以外は行の後に STEP_TIME だけ回す
-		//   tap <Message> [int] / dialog <n> / type <text> / drag x0 y0 x1 y1 / key <KeyCode>
+		//   tap <Message> [int] / dialog <n> / type <text> / drag x0 y0 x1 y1 [2] / key <KeyCode>
 		//   contact <object> <tag> / wait <seconds> / screen / quit
 		//---------------------------------
 		public static string Run( string _line )
@@ -236,7 +268,7 @@ namespace RulerFlick
 				TypeText( _line.Trim().Substring( 4 ).Trim(), _output );
 				break;
 			case "drag":
-				Drag( new Vector3( float.Parse( _words[1] ), float.Parse( _words[2] ), 0f ), new Vector3( float.Parse( _words[3] ), float.Parse( _words[4] ), 0f ) );
+				Drag( new Vector3( float.Parse( _words[1] ), float.Parse( _words[2] ), 0f ), new Vector3( float.Parse( _words[3] ), float.Parse( _words[4] ), 0f ), _words.Length > 5 && _words[5] == "2" );
 				break;
 			case "key":
 				Input.SetKeyDown( (KeyCode)Enum.Parse( typeof(KeyCode), _words[1] ) );
@@ -344,16 +376,19 @@ namespace RulerFlick
 
 		//---------------------------------
 		// drag: 画面のピクセルで指を動かす（押す・数フレームかけて動かす・離す）
+		//   二本指なら二本目は一本目の右 SECOND_FINGER_X に並んで動く
 		//---------------------------------
-		static void Drag( Vector3 _from, Vector3 _to )
+		static void Drag( Vector3 _from, Vector3 _to, bool _twoFingers = false )
 		{
-			Input.SetMouse( true, _from );
-			Host.Frame();
-			for( int i = 1; i <= DRAG_FRAMES; i++ ){
-				Input.SetMouse( true, Vector3.Lerp( _from, _to, (float)i / DRAG_FRAMES ) );
+			Vector3 second = new Vector3( SECOND_FINGER_X, 0f, 0f );
+			for( int i = 0; i <= DRAG_FRAMES; i++ ){
+				Vector3 pos = Vector3.Lerp( _from, _to, (float)i / DRAG_FRAMES );
+				Input.SetMouse( true, pos );
+				Input.SetSecondTouch( _twoFingers, pos + second );
 				Host.Frame();
 			}
 			Input.SetMouse( false, _to );
+			Input.SetSecondTouch( false, _to + second );
 		}
 
 		//---------------------------------
@@ -366,8 +401,12 @@ namespace RulerFlick
 				_output.AppendLine( "no object " + _name );
 				return;
 			}
+			// 触れる物：その体の一部の当たり（定規の当たりが体の子であるように）
+			GameObject body = new GameObject( _tag );
+			body.tag = _tag;
 			GameObject other = new GameObject( _tag );
 			other.tag = _tag;
+			other.transform.parent = body.transform;
 			other.transform.position = target.transform.position;
 			Collider collider = other.AddComponent<BoxCollider>();
 			target.SendMessage( "OnTriggerEnter", collider, SendMessageOptions.DontRequireReceiver );
@@ -375,7 +414,7 @@ namespace RulerFlick
 		}
 
 		//---------------------------------
-		// screen: 表示中の文字と開いているダイアログ
+		// screen: 表示中の文字、鳴っている音（クリップの名前）、開いているダイアログ
 		//---------------------------------
 		public static string ScreenText()
 		{
@@ -397,6 +436,15 @@ namespace RulerFlick
 				if( text.isActiveAndEnabled && text.text != string.Empty && text.color.a > 0f ){
 					s.AppendLine( "  " + text.name + ": " + OneLine( text.text ) );
 				}
+			}
+			string sounds = string.Empty;
+			foreach( AudioSource source in UnityEngine.Object.FindObjectsOfType<AudioSource>() ){
+				if( source.isPlaying && source.clip != null ){
+					sounds += " " + source.clip.name;
+				}
+			}
+			if( sounds != string.Empty ){
+				s.AppendLine( "  sound:" + sounds );
 			}
 			if( dialogManager != null && dialogManager.IsOpenDialog() ){
 				s.Append( "  dialog: " + OneLine( dialogManager.mMessage.text ) );

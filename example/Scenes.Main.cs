@@ -28,11 +28,11 @@ namespace RulerFlick
 			ChallengeStageManager challenge = Wire.Child<ChallengeStageManager>( stageManager, "ChallengeStageManager" );
 			ChallengeStageObject[] challengeStages = new ChallengeStageObject[CHALLENGE_STAGE_NUM];
 			for( int i = 0; i < challengeStages.Length; i++ ){
-				challengeStages[i] = Stage( "ChallengeStage_" + i );
+				challengeStages[i] = Stage( "ChallengeStage_" + i, i % GIMMICK_NUM + 1, true );
 			}
 			Wire.Set( challenge, "stegePrefab", challengeStages );
-			Wire.Set( challenge, "startStagePrefab", new ChallengeStageObject[] { Stage( "ChallengeStartStage" ) } );
-			Wire.Set( challenge, "goalStagePrefab", new ChallengeStageObject[] { Stage( "ChallengeGoalStage" ) } );
+			Wire.Set( challenge, "startStagePrefab", new ChallengeStageObject[] { Stage( "ChallengeStartStage", 0, true ) } );
+			Wire.Set( challenge, "goalStagePrefab", new ChallengeStageObject[] { Stage( "ChallengeGoalStage", 0, true, true ) } );
 			Wire.Set( stageManager, "challengeStageManager", challenge );
 			Wire.Fill( stageManager );
 			main.stageManager = stageManager;
@@ -102,12 +102,26 @@ namespace RulerFlick
 			Wire.Set( result, "heartList", resultHearts );
 			Wire.Set( main, "resultHeartList", resultHearts );
 			Wire.Fill( result, "ConfettiEffect", 1, "mConfettiEffect", 1, "namidaSprite", 2 );
+			// 出し分ける枠の中の文字
+			Under( result, "endlessResultObj", "endlessNowScoreText", "endlessMaxScoreText", "pointText", "getPointBand" );
+			Under( result, "getPointBand", "getPointText" );
+			Under( result, "nowTimeObject", "nowTimeText" );
+			Under( result, "bestTimeObject", "bestTimeText" );
 			main.mResultObject = Hidden( result );
 
 			Wire.Fill( main );
 			( (tk2dSpriteController)Wire.Get( main, "fadeSprite" ) ).TextureName = "fade";
 			main.mHelpObject.SetActive( false );
 			main.mHelpFade.SetActive( false );
+		}
+
+		// 繋いだ部品 _children を同じ部品の _parent の子へ
+		static void Under( Component _c, string _parent, params string[] _children )
+		{
+			foreach( string child in _children ){
+				object o = Wire.Get( _c, child );
+				( o is GameObject g ? g.transform : ( (Component)o ).transform ).parent = ( (GameObject)Wire.Get( _c, _parent ) ).transform;
+			}
 		}
 	}
 }

@@ -34,6 +34,9 @@ namespace RulerFlick
 		//=====================================================================
 		// 定規選択
 		//=====================================================================
+		const int RULER_PAGE_FRAME = 6;				// 1ページの枠の数
+		const float RULER_PAGE_WIDTH = 750f;			// 1ページの幅
+
 		static void RulerSelect()
 		{
 			GameObject root = Wire.Prefab( "Scene_RulerSelect" );
@@ -44,12 +47,28 @@ namespace RulerFlick
 			Wire.Fill( manager );
 			Wire.Set( select, "selectRulerManager", manager );
 
-			// 定規の枠（スクロールする一覧）と鍵
-			ScrollManager scroll = Wire.Child<ScrollManager>( root, "RulerList" );
+			// 定規の枠（横にめくる一覧：1ページ 3x2 枠、指を離すと近いページへ寄る）と鍵
+			ScrollManager scroll = Wire.Child<ScrollManager>( root, "RulerScroll" );
+			scroll.transform.localPosition = new Vector3( 375f, 400f, 0f );
+			scroll.mScrollObj = Wire.Child( scroll, "RulerList" );
+			int pageNum = ( RULER_NUM + RULER_PAGE_FRAME - 1 ) / RULER_PAGE_FRAME;
+			scroll.mEndAnchor = Wire.Child( scroll, "EndAnchor" );
+			scroll.mEndAnchor.transform.localPosition = new Vector3( -RULER_PAGE_WIDTH * ( pageNum - 1 ), 0f, 0f );
+			scroll.mAutoScrollAnchor = new Vector3[pageNum];
+			for( int p = 0; p < pageNum; p++ ){
+				scroll.mAutoScrollAnchor[p] = new Vector3( -RULER_PAGE_WIDTH * p, 0f, 0f );
+			}
+			scroll.mScrollTypeHorizon = ScrollManager.SCROLL_TYPE.LEFT;
+			scroll.AUTO_SCROLL_FLG = true;
+			scroll.AUTO_SCROLL_NEED_LENGTH = 100f;
+			scroll.EFFECTIVE_NEED_LENGTH = new Vector2( 10f, 0f );
+			scroll.mEffectAreaSize = new Vector2( RULER_PAGE_WIDTH, 500f );
 			select.rulerButton = new RulerFrameButton[RULER_NUM];
 			select.lockObj = new GameObject[RULER_NUM - 1];
 			for( int i = 0; i < RULER_NUM; i++ ){
-				GameObject frame = Wire.Child( scroll, "RulerFrame_" + i, typeof(tk2dButtonController), typeof(RulerFrameButton) );
+				GameObject frame = Wire.Child( scroll.mScrollObj, "RulerFrame_" + i, typeof(tk2dButtonController), typeof(RulerFrameButton) );
+				int n = i % RULER_PAGE_FRAME;
+				frame.transform.localPosition = new Vector3( RULER_PAGE_WIDTH * ( i / RULER_PAGE_FRAME ) + 220f * ( n % 3 - 1 ), 110f - 220f * ( n / 3 ), 0f );
 				frame.GetComponent<tk2dButtonController>().TextureName = "ruler_frame_" + i;
 				select.rulerButton[i] = frame.GetComponent<RulerFrameButton>();
 				if( i > 0 ){

@@ -30,6 +30,9 @@ namespace RulerFlick
 			input.textComponent = Wire.Child<Text>( input, "Text" );
 			input.textComponent.color = new Color( 1f, 1f, 1f, 0f );
 			input.characterLimit = 10;
+			InputCheck check = input.gameObject.AddComponent<InputCheck>();
+			Wire.Set( check, "text", input );
+			input.onValueChange.AddListener( _text => check.Check() );
 			TextMesh caption = Wire.Child<TextMesh>( dialog, "Caption" );
 			caption.text = "名前を入力してください";
 			Wire.Set( entry, "mUserName", Wire.Child<TextMesh>( dialog, "UserName" ) );
@@ -42,9 +45,9 @@ namespace RulerFlick
 			dialog.gameObject.SetActive( false );
 			Wire.Set( title, "rankingEntryManager", entry );
 
-			// オープニング（下から文字が流れる）
-			OpeningManager opening = Wire.Child<OpeningManager>( root, "OpeningManager" );
-			GameObject openingObject = Wire.Child( opening, "Opening" );
+			// オープニング（下から文字が流れる。閉じている間は止まる）
+			OpeningManager opening = Wire.Child<OpeningManager>( root, "Opening" );
+			GameObject openingObject = opening.gameObject;
 			TextMesh[] openingText = new TextMesh[3];
 			for( int i = 0; i < openingText.Length; i++ ){
 				openingText[i] = Wire.Child<TextMesh>( openingObject, "OpeningText_" + i );

@@ -45,6 +45,9 @@ public class SaveDataTests
 		GameSaveData.SetContinueFlg(true);
 		GameSaveData.SetPlayMode(GameSaveData.PlayMode.NORMAL);
 		GameSaveData.SetChallengeStageData(new[] { 4, 0, 2 });
+		GameSaveData.OpenPen(2);
+		GameSaveData.SaveMapData(0, 3, 2);
+		GameSaveData.SetEndlessMaxScore(345);
 		PlayerPrefs.Save();
 		Host.Reset();
 
@@ -54,6 +57,9 @@ public class SaveDataTests
 		Assert.Equal(2, GameSaveData.GetHeartNum());
 		Assert.True(GameSaveData.GetContinueFlg());
 		Assert.Equal(new[] { 4, 0, 2 }, GameSaveData.GetChallengeStageData());
+		Assert.True(GameSaveData.IsPenUnlock(2));
+		Assert.Equal(2, GameSaveData.LoadStageData(0, 3));
+		Assert.Equal(345, GameSaveData.GetEndlessMaxScore());
 	}
 
 	[Fact]

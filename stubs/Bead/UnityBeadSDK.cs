@@ -7,5 +7,6 @@ public class UnityBeadSDK
 
 	public void show480AD()
 	{
+		System.Console.WriteLine("[Bead] show480AD: no ad");
 	}
 }

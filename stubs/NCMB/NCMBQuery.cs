@@ -109,7 +109,7 @@ namespace NCMB
 		//==================================================
 		public void FindAsync(NCMBQueryCallback<T> callback)
 		{
-			if (NCMBServer.Fail)
+			if (NCMBServer.Failing())
 			{
 				NCMBDispatcher.Post(() => callback(null, NCMBServer.FailError()));
 				return;
@@ -120,7 +120,7 @@ namespace NCMB
 
 		public void CountAsync(NCMBCountCallback callback)
 		{
-			if (NCMBServer.Fail)
+			if (NCMBServer.Failing())
 			{
 				NCMBDispatcher.Post(() => callback(0, NCMBServer.FailError()));
 				return;

@@ -6,6 +6,7 @@ using System.Globalization;
 using System.IO;
 using System.Text;
 using System.Text.Json;
+using UnityEngine;
 
 namespace NCMB
 {
@@ -18,13 +19,27 @@ namespace NCMB
 		/// true の間、すべての応答がエラーになる（ホスト・テスト用）
 		public static bool Fail;
 
-		private static Dictionary<string, List<NCMBObject>> sClasses;
-		private static Random sRandom = new Random();
+		/// 0 以上なら、この数の要求に答えた後で Fail になる（通信の途中で切れる。ホスト・テスト用）
+		public static int FailAfter = -1;
 
-		/// データファイルを読み直し、行・届いていない応答・Fail を初期状態に戻す
+		/// サーバーの時計（UTC）：実時刻から、端末の時間（Time.realtimeSinceStartup）と同じ速さで進む。
+		/// 代入でサーバーの時刻を合わせる（ホスト・テスト用）
+		public static DateTime Now
+		{
+			get { return sClockStart.AddSeconds(Time.realtimeSinceStartup); }
+			set { sClockStart = value.AddSeconds(-Time.realtimeSinceStartup); }
+		}
+		private static DateTime sClockStart = DateTime.UtcNow;
+
+		private static Dictionary<string, List<NCMBObject>> sClasses;
+		private static System.Random sRandom = new System.Random();
+
+		/// データファイルを読み直し、行・届いていない応答・Fail・時計を初期状態に戻す
 		public static void Reset()
 		{
 			Fail = false;
+			FailAfter = -1;
+			Now = DateTime.UtcNow;
 			NCMBDispatcher.Clear();
 			sClasses = Load();
 		}
@@ -50,13 +65,13 @@ namespace NCMB
 		/// 新規登録か更新。objectId・日時はサーバーが付け、応答で手元のオブジェクトに入る
 		internal static void Save(NCMBObject obj, NCMBCallback callback)
 		{
-			if (Fail)
+			if (Failing())
 			{
 				Reply(callback, FailError());
 				return;
 			}
 			List<NCMBObject> rows = Rows(obj.ClassName);
-			DateTime now = DateTime.UtcNow;
+			DateTime now = Now;
 			NCMBObject row;
 			if (obj.ObjectId == null)
 			{
@@ -101,6 +116,16 @@ namespace NCMB
 					callback(e);
 				}
 			});
+		}
+
+		/// この要求がエラーになるか
+		internal static bool Failing()
+		{
+			if (FailAfter >= 0 && FailAfter-- == 0)
+			{
+				Fail = true;
+			}
+			return Fail;
 		}
 
 		internal static NCMBException FailError()

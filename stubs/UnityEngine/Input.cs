@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (UnityEngine): Input, whose keys, mouse button and single touch the host sets.
+// Stand-in for the Unity engine (UnityEngine): Input, whose keys, mouse button and two touches the host sets.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -12,6 +12,8 @@ namespace UnityEngine
 		static HashSet<KeyCode> sKeysUp = new HashSet<KeyCode>();
 		static bool sPendingMouse, sMouse, sMouseDown, sMouseUp;
 		static Vector3 sPendingPos;
+		static bool sPendingSecond, sSecond;
+		static Vector3 sPendingSecondPos, sSecondPos;
 
 		public static Vector3 mousePosition;
 
@@ -28,6 +30,13 @@ namespace UnityEngine
 			sPendingPos = position;
 		}
 
+		// 二本目の指（一本目はボタン 0）
+		public static void SetSecondTouch(bool down, Vector3 position)
+		{
+			sPendingSecond = down;
+			sPendingSecondPos = position;
+		}
+
 		internal static void BeginFrame()
 		{
 			sKeysUp = sKeysDown;
@@ -37,6 +46,8 @@ namespace UnityEngine
 			sMouseUp = !sPendingMouse && sMouse;
 			sMouse = sPendingMouse;
 			mousePosition = sPendingPos;
+			sSecond = sPendingSecond;
+			sSecondPos = sPendingSecondPos;
 		}
 
 		internal static void Reset()
@@ -46,6 +57,8 @@ namespace UnityEngine
 			sKeysUp.Clear();
 			sPendingMouse = sMouse = sMouseDown = sMouseUp = false;
 			sPendingPos = mousePosition = Vector3.zero;
+			sPendingSecond = sSecond = false;
+			sPendingSecondPos = sSecondPos = Vector3.zero;
 		}
 
 		//=============================================================
@@ -58,5 +71,14 @@ namespace UnityEngine
 		public static bool GetMouseButton(int button) { return button == 0 && sMouse; }
 		public static bool GetMouseButtonDown(int button) { return button == 0 && sMouseDown; }
 		public static bool GetMouseButtonUp(int button) { return button == 0 && sMouseUp; }
+
+		// 触れている指（0: ボタン 0 の指、1: 二本目の指）
+		public static int touchCount { get { return (sMouse ? 1 : 0) + (sSecond ? 1 : 0); } }
+		public static Touch GetTouch(int index) { return new Touch { position = index == 0 ? mousePosition : sSecondPos }; }
+	}
+
+	public struct Touch
+	{
+		public Vector2 position;
 	}
 }

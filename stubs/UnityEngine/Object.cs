@@ -3,6 +3,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
+using System.Runtime.CompilerServices;
 
 namespace UnityEngine
 {
@@ -187,11 +188,18 @@ namespace UnityEngine
 				Delegate result = null;
 				foreach (Delegate one in d.GetInvocationList())
 				{
-					Delegate mapped = one.Target is Object target && map.TryGetValue(target, out Object to)
-						? Delegate.CreateDelegate(one.GetType(), to, one.Method) : one;
+					Delegate mapped = one;
+					if (one.Target is Object target && map.TryGetValue(target, out Object to)) mapped = Delegate.CreateDelegate(one.GetType(), to, one.Method);
+					// 原本の物を掴んだラムダは、掴んだ物を複製側へ付け替えた写しに結ぶ
+					else if (one.Target != null && one.Target.GetType().IsDefined(typeof(CompilerGeneratedAttribute), false)) mapped = Delegate.CreateDelegate(one.GetType(), CopyData(one.Target, map), one.Method);
 					result = Delegate.Combine(result, mapped);
 				}
 				return result;
+			}
+			// UnityEvent は複製ごとに持つ（インスペクタで繋いだ呼び先が複製側を指すように）
+			for (Type t = v?.GetType(); t != null; t = t.BaseType)
+			{
+				if (t.Namespace == "UnityEngine.Events" && t.Name.StartsWith("UnityEvent")) return CopyData(v, map);
 			}
 			if (v is Array a)
 			{
@@ -206,6 +214,19 @@ namespace UnityEngine
 				return copy;
 			}
 			return v;
+		}
+
+		static object CopyData(object src, Dictionary<Object, Object> map)
+		{
+			object copy = RuntimeHelpers.GetUninitializedObject(src.GetType());
+			for (Type t = src.GetType(); t != null; t = t.BaseType)
+			{
+				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+				{
+					f.SetValue(copy, Remap(f.GetValue(src), map));
+				}
+			}
+			return copy;
 		}
 	}
 }

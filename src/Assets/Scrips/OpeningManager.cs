@@ -22,6 +22,9 @@ public class OpeningManager : MonoBehaviour
 	{
 		textPosY = new float[openingText.Length];
 		textAlpha = new float[openingText.Length];
+		for (int i = 0; i < openingText.Length; i++) {
+			textPosY [i] = openingText [i].transform.localPosition.y;
+		}
 	}
 
 	private void ClickSkipButton ()
@@ -32,6 +35,12 @@ public class OpeningManager : MonoBehaviour
 	private void CloseOpening ()
 	{
 		openingObject.SetActive (false);
+		isEnd = false;
+		fadeSprite.gameObject.SetActive (false);
+		for (int i = 0; i < openingText.Length; i++) {
+			openingText [i].transform.SetLocalPositionY (textPosY [i]);
+			textAlpha [i] = 0f;
+		}
 		sceneTitle.StartCallServer ();
 	}
 

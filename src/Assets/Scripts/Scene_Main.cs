@@ -369,6 +369,7 @@ public class Scene_Main : StateBaseClass {
 	}
 	
 	private void FailedVideoAd() {
+		StateResultInit();
 	}
 	
 	///============================================================

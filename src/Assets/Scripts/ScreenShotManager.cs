@@ -71,5 +71,11 @@ public class ScreenShotManager : SingletonCustom<ScreenShotManager>
 	public void ClickScreenShotNoButton()
 	{
 		ShowScreenShot( false );
+
+		// 撮る時に掛けたポーズを解く（メインではスクショの後に開くポーズメニューの再開で解く）
+		if( !SingletonCustom<SceneManager>.Instance.CheckNowScene( SceneManager.SCENE_TYPE.MAIN ) )
+		{
+			StateBaseClass.SetPauseFlg( StateBaseClass.PAUSE_LEVEL.NONE );
+		}
 	}
 }

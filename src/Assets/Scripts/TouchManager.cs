@@ -1,7 +1,7 @@
 using UnityEngine;
 
 //==============================
-// タッチ管理クラス（マウスのボタン0を一本目のタッチとして扱う）
+// タッチ管理クラス（マウスのボタン0を一本目、タッチの二本目を二本目として扱う）
 //==============================
 public class TouchManager : SingletonCustom<TouchManager>
 {
@@ -24,26 +24,31 @@ public class TouchManager : SingletonCustom<TouchManager>
 	// 更新
 	//---------------------------------
 	void Update() {
-		bool held = Input.GetMouseButton( 0 );
-		bool prevHeld = TouchFlg( 0 );
-		Vector3 pos = ScreenToWorld( Input.mousePosition );
+		for( int i = 0; i < TOUCH_NUM; i++ ){
+			// 一本目はマウスのボタン0、二本目はタッチの二本目
+			bool held = i == 0 ? Input.GetMouseButton( 0 ) : Input.touchCount > 1;
+			bool prevHeld = TouchFlg( i );
+			Vector3 pos = ScreenToWorld( i == 0 ? Input.mousePosition : (Vector3)Input.GetTouch( i ).position );
 
-		mMouseDeltaPos = ( held && prevHeld ) ? pos - mTouchPos[(int)TOUCH_TYPE.MAX, 0] : Vector3.zero;
-		mTouchFlg[(int)TOUCH_TYPE.DOWN, 0]	= held && !prevHeld;
-		mTouchFlg[(int)TOUCH_TYPE.MOVE, 0]	= held && prevHeld;
-		mTouchFlg[(int)TOUCH_TYPE.UP, 0]	= !held && prevHeld;
+			if( i == 0 ){
+				mMouseDeltaPos = ( held && prevHeld ) ? pos - mTouchPos[(int)TOUCH_TYPE.MAX, 0] : Vector3.zero;
+			}
+			mTouchFlg[(int)TOUCH_TYPE.DOWN, i]	= held && !prevHeld;
+			mTouchFlg[(int)TOUCH_TYPE.MOVE, i]	= held && prevHeld;
+			mTouchFlg[(int)TOUCH_TYPE.UP, i]	= !held && prevHeld;
 
-		if( mTouchFlg[(int)TOUCH_TYPE.DOWN, 0] ){
-			mTouchPos[(int)TOUCH_TYPE.DOWN, 0] = pos;
-		}
-		if( held ){
-			mTouchPos[(int)TOUCH_TYPE.MOVE, 0] = pos;
-		}
-		if( mTouchFlg[(int)TOUCH_TYPE.UP, 0] ){
-			mTouchPos[(int)TOUCH_TYPE.UP, 0] = pos;
-		}
-		if( held || prevHeld ){
-			mTouchPos[(int)TOUCH_TYPE.MAX, 0] = pos;
+			if( mTouchFlg[(int)TOUCH_TYPE.DOWN, i] ){
+				mTouchPos[(int)TOUCH_TYPE.DOWN, i] = pos;
+			}
+			if( held ){
+				mTouchPos[(int)TOUCH_TYPE.MOVE, i] = pos;
+			}
+			if( mTouchFlg[(int)TOUCH_TYPE.UP, i] ){
+				mTouchPos[(int)TOUCH_TYPE.UP, i] = pos;
+			}
+			if( held || prevHeld ){
+				mTouchPos[(int)TOUCH_TYPE.MAX, i] = pos;
+			}
 		}
 	}
 

@@ -992,7 +992,7 @@ public class NiftyNetwork : SingletonCustom<NiftyNetwork>
 						accessDialog.Hide();
 						if (callbackGetRank != null)
 						{
-							returnGetRank.success = true;
+							returnGetRank.success = false;
 							callbackGetRank(returnGetRank);
 						}
 						accessFlg = false;
@@ -1056,6 +1056,7 @@ public class NiftyNetwork : SingletonCustom<NiftyNetwork>
 									callbackGetRank(returnGetRank);
 								}
 								accessFlg = false;
+								accessDialog.Hide();
 							} else {
 								//検索成功時の処理
 								RankData myRank = GetMyChallengeRankData( nowDateTimeString );
@@ -1264,7 +1265,7 @@ public class NiftyNetwork : SingletonCustom<NiftyNetwork>
 						accessDialog.Hide();
 						if (callbackGetRank != null)
 						{
-							returnGetRank.success = true;
+							returnGetRank.success = false;
 							callbackGetRank(returnGetRank);
 						}
 						accessFlg = false;
@@ -1318,6 +1319,7 @@ public class NiftyNetwork : SingletonCustom<NiftyNetwork>
 									callbackGetRank(returnGetRank);
 								}
 								accessFlg = false;
+								accessDialog.Hide();
 							} else {
 								//検索成功時の処理
 								RankData myRank;
@@ -1727,6 +1729,7 @@ public class NiftyNetwork : SingletonCustom<NiftyNetwork>
 									returnServer.success = false;
 									callbackServer(returnServer);
 								}
+								accessFlg = false;
 							} else {
 								if (autoHide)
 								{
