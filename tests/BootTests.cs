@@ -5,14 +5,21 @@ using Xunit;
 public class BootTests
 {
 	[Fact]
-	public void TheStartBringsUpTheTitleAndTypedLinesReachItsHandlers()
+	public void TheStartBringsUpTheTitleAndNextSceneGoesThroughTheFade()
 	{
 		Game.Start();
-		Assert.Equal("Scene_Title(Clone)", RulerFlick.Boot.ActiveScene().name);
-		Assert.True(SingletonCustom<SceneManager>.Instance.CheckNowScene(SceneManager.SCENE_TYPE.TITLE));
+		GameObject title = RulerFlick.Boot.ActiveScene();
+		Assert.Equal("Scene_Title(Clone)", title.name);
 		Assert.Contains("[Scene_Title", Game.Run("screen"));
 
-		Game.Run("tap ClickSchoolSeriesButton", "wait 1");
-		Assert.True(SingletonCustom<SceneManager>.Instance.CheckNowScene(SceneManager.SCENE_TYPE.SCHOOL_SERIES));
+		// 暗転中はゲームが止まり、明けるとポーズが解けて次のシーンが出る
+		Game.Run("tap ClickSchoolSeriesButton");
+		Assert.True(SingletonCustom<SceneManager>.Instance.GetFadeFlg());
+		Assert.True(StateBaseClass.CheckPauseFlg(StateBaseClass.PAUSE_LEVEL.GAME));
+		Game.Run("wait 1");
+		Assert.False(SingletonCustom<SceneManager>.Instance.GetFadeFlg());
+		Assert.False(StateBaseClass.CheckPauseFlg(StateBaseClass.PAUSE_LEVEL.GAME));
+		Assert.False(title.activeSelf);
+		Assert.Equal("Scene_SchoolSeries(Clone)", RulerFlick.Boot.ActiveScene().name);
 	}
 }

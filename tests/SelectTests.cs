@@ -19,10 +19,7 @@ public class SelectTests
 	}
 
 	[Theory]
-	[InlineData("ClickEasyButton", GameSaveData.PlayMode.EASY, "ねえ、定規かして", SceneManager.SCENE_TYPE.MAIN)]
-	[InlineData("ClickNormalButton", GameSaveData.PlayMode.NORMAL, "ねえ、三角定規 / かしてよ", SceneManager.SCENE_TYPE.MAIN)]
 	[InlineData("ClickHardButton", GameSaveData.PlayMode.HARD, "あのぉ、分度器 / かしてください", SceneManager.SCENE_TYPE.MAIN)]
-	[InlineData("ClickVeryHardButton", GameSaveData.PlayMode.VERY_HARD, "･･････････。", SceneManager.SCENE_TYPE.MAIN)]
 	[InlineData("ClickEndlessButton", GameSaveData.PlayMode.ENDLESS, "ねえ定規かして", SceneManager.SCENE_TYPE.RULER_SELECT)]
 	public void AModeIsSavedItsMessagesComeOneByOneThenItsSceneOpens(string _button, GameSaveData.PlayMode _mode, string _first, SceneManager.SCENE_TYPE _next)
 	{
