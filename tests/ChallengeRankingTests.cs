@@ -90,7 +90,14 @@ public class ChallengeRankingTests
 	{
 		Start();
 		ToChallenge();
-		for (int i = 4; i >= 0; i--)
+		// 机から落ちて続きを断るとリザルト：残りのハートが並び、そのリトライでも一つ使う
+		Game.Run("contact Ruler_0(Clone) GoalCheck", "wait 2", "dialog 1", "wait 2");
+		tk2dSpriteController[] hearts = (tk2dSpriteController[])Wire.Get(GameObject.Find("ResultHeartList").GetComponent<HeartListManager>(), "mHeart");
+		Assert.Equal(5, hearts.Count(h => h.SpriteColor == Color.white));
+		Game.Run("tap ClickRetryButton");
+		Assert.Equal((4, 4), (hearts.Count(h => h.SpriteColor == Color.white), GameSaveData.GetHeartNum()));
+		Assert.Contains("ロード", Run("wait 4"));
+		for (int i = 3; i >= 0; i--)
 		{
 			Assert.Contains("ロード", Run("tap ClickRetryButton", "wait 4"));
 			Assert.Equal(i, GameSaveData.GetHeartNum());
@@ -132,24 +139,52 @@ public class ChallengeRankingTests
 		}
 	}
 
+	// 弾いてゴールの机に止まり、リザルトまで（その間の出力を返す）
+	static string Clear() => Run("drag 320 500 320 300", "contact Ruler_0(Clone) StageGoal", "wait 4");
+	static string NowTime => Boot.ActiveScene().GetComponent<Scene_Main>().GetNowTime();
+	const string SENT = "ランクを送信しました";
+
 	[Fact]
-	public void RecordsGoToTheirRankingClassesAndOnlyBetterChallengeTimesReplace()
+	public void PlayedRecordsGoToTheirRankingClassesAndAWorseOneIsNotSent()
 	{
 		Start();
-		ToChallenge();
-		Send(GameSaveData.PlayMode.HARD, "01:23.45");
-		Send(GameSaveData.PlayMode.ENDLESS, null, 1200);
-		NCMBObject hard = Rows("HardRanking").Single();
-		Assert.Equal(("たろう", "01:23.45", NiftyNetwork.Instance.GetUserId()), ((string)hard["userName"], (string)hard["record"], (string)hard["creatorId"]));
-		Assert.Equal(1200.0, Rows("EndlessRanking").Single()["distance"]);
-		Assert.Empty(Rows("EasyRanking"));
+		PlayerPrefs.SetInt("PREF_STARTING_MAIN", 1);
+		Game.Run("tap ClickSkipButton", "wait 2", "tap ClickStartButton", "wait 1", "tap ClickEasyButton", "wait 30");
+		Assert.Contains(SENT, Clear());
+		string time = NowTime;
+		NCMBObject easy = Rows("EasyRanking").Single();
+		Assert.Equal(("たろう", time, NiftyNetwork.Instance.GetUserId()), ((string)easy["userName"], (string)easy["record"], (string)easy["creatorId"]));
+		Assert.Empty(Rows("HardRanking"));
 
-		ClearChallenge("00:40.00");
-		ClearChallenge("00:50.00");
+		// ベストより遅いクリアは送らない
+		GameSaveData.SetBestTime(GameSaveData.PlayMode.EASY, 0.0);
+		Game.Run("wait 4", "dialog 0", "tap ClickRetryButton", "wait 30");
+		Assert.DoesNotContain(SENT, Clear());
+		Assert.Equal(time, Rows("EasyRanking").Single()["record"]);
+
+		// エンドレスは距離
+		Game.Run("tap ClickModeSelectButton", "wait 2", "tap ClickEndlessButton", "wait 40", "tap ClickStartButton", "wait 30",
+			"drag 320 500 320 200", "wait 6", "contact Ruler_0(Clone) GoalCheck", "wait 2", "dialog 1", "wait 2");
+		Assert.Equal((double)GameSaveData.GetEndlessMaxScore(), Rows("EndlessRanking").Single()["distance"]);
+
+		// チャレンジはその月の行のその日の欄にタイム
+		PlayerPrefs.SetInt("PREF_STARTING_CHALLENGE", 1);
+		Game.Run("tap ClickTitleButton", "wait 3", "tap ClickChallengeButton", "wait 30");
+		Assert.Contains(SENT, Clear());
+		time = NowTime;
 		NCMBObject challenge = Rows("ChallengeRanking").Single();
-		Assert.Equal(("2024/05", "00:40.00", "00:00.00"), ((string)challenge["month"], (string)challenge["1days"], (string)challenge["2days"]));
-		ClearChallenge("00:30.00");
-		Assert.Equal("00:30.00", Rows("ChallengeRanking").Single()["1days"]);
+		Assert.Equal(("2024/05", time, "00:00.00"), ((string)challenge["month"], (string)challenge["1days"], (string)challenge["2days"]));
+		// その日のベストより速ければ同じ行を書き換え、遅ければ送らない（"00:00.00" は記録なしの印。タイムは実時間の時計で計る）
+		const string BEST = "DEFINE_CHALLENGE_MY_RECORD_2024/05/01";
+		PlayerPrefs.SetString(BEST, "59:59.99");
+		Game.Run("tap ClickRetryButton", "wait 30");
+		Assert.Contains(SENT, Clear());
+		Assert.Equal(time = NowTime, Rows("ChallengeRanking").Single()["1days"]);
+		PlayerPrefs.SetString(BEST, "00:00.01");
+		Game.Run("tap ClickRetryButton", "wait 30");
+		System.Threading.Thread.Sleep(30);
+		Assert.DoesNotContain(SENT, Clear());
+		Assert.Equal(time, Rows("ChallengeRanking").Single()["1days"]);
 	}
 
 	// ほかのプレイヤーの記録（サーバーに既にある行）
