@@ -95,22 +95,22 @@ namespace RulerFlick
 		//---------------------------------
 		public static T Set<T>( T _c, string _field, object _value ) where T : Component
 		{
-			for( Type t = _c.GetType(); t != null; t = t.BaseType ){
-				FieldInfo f = t.GetField( _field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly );
-				if( f != null ){
-					f.SetValue( _c, _value );
-					return _c;
-				}
-			}
-			throw new ArgumentException( _c.GetType().Name + " has no field " + _field );
+			Field( _c, _field ).SetValue( _c, _value );
+			return _c;
 		}
 
 		public static object Get( Component _c, string _field )
 		{
+			return Field( _c, _field ).GetValue( _c );
+		}
+
+		// 基底クラスまで遡って欄を探す
+		static FieldInfo Field( Component _c, string _field )
+		{
 			for( Type t = _c.GetType(); t != null; t = t.BaseType ){
 				FieldInfo f = t.GetField( _field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly );
 				if( f != null ){
-					return f.GetValue( _c );
+					return f;
 				}
 			}
 			throw new ArgumentException( _c.GetType().Name + " has no field " + _field );
