@@ -14,13 +14,8 @@ namespace NCMB
 	/// サーバーが返したエラー
 	public class NCMBException : Exception
 	{
-		public string ErrorCode { get; private set; }
-		public string ErrorMessage { get; private set; }
-
-		public NCMBException(string errorCode, string errorMessage) : base(errorMessage)
+		public NCMBException(string errorMessage) : base(errorMessage)
 		{
-			ErrorCode = errorCode;
-			ErrorMessage = errorMessage;
 		}
 	}
 }

@@ -85,7 +85,7 @@ namespace NCMB
 				row = rows.Find(r => r.ObjectId == obj.ObjectId);
 				if (row == null)
 				{
-					Reply(callback, new NCMBException("E404001", "No data available."));
+					Reply(callback, new NCMBException("No data available."));
 					return;
 				}
 			}
@@ -130,7 +130,7 @@ namespace NCMB
 
 		internal static NCMBException FailError()
 		{
-			return new NCMBException("E503001", "Server unreachable.");
+			return new NCMBException("Server unreachable.");
 		}
 
 		private static string NewId()

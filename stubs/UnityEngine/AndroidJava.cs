@@ -14,9 +14,7 @@ namespace UnityEngine
 		public void CallStatic(string methodName, params object[] args) { Console.WriteLine("AndroidJava: " + mClassName + "." + methodName); }
 		public T CallStatic<T>(string methodName, params object[] args) { CallStatic(methodName, args); return default(T); }
 		public T Get<T>(string fieldName) { return default(T); }
-		public void Set<T>(string fieldName, T value) { }
 		public T GetStatic<T>(string fieldName) { return default(T); }
-		public void SetStatic<T>(string fieldName, T value) { }
 		public void Dispose() { }
 	}
 

@@ -1,27 +1,17 @@
-// Stand-in for the Unity engine (UnityEngine): AudioSource, AudioClip, AudioListener (playback timed by game time, nothing heard).
+// Stand-in for the Unity engine (UnityEngine): AudioSource, AudioClip (playback timed by game time, nothing heard).
 namespace UnityEngine
 {
 	public class AudioClip : Object
 	{
 		int mSamples;
-		int mChannels;
 		int mFrequency;
 
 		public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream)
 		{
-			return new AudioClip { name = name, mSamples = lengthSamples, mChannels = channels, mFrequency = frequency };
+			return new AudioClip { name = name, mSamples = lengthSamples, mFrequency = frequency };
 		}
 
-		public int samples { get { return mSamples; } }
-		public int channels { get { return mChannels; } }
-		public int frequency { get { return mFrequency; } }
 		public float length { get { return mFrequency > 0 ? (float)mSamples / mFrequency : 0f; } }
-	}
-
-	public class AudioListener : Behaviour
-	{
-		public static float volume = 1f;
-		public static bool pause;
 	}
 
 	public class AudioSource : Behaviour
@@ -30,9 +20,6 @@ namespace UnityEngine
 		public float volume = 1f;
 		public float pitch = 1f;
 		public bool loop;
-		public bool mute;
-		public bool playOnAwake = true;
-		public int priority = 128;
 		bool mPlaying;
 		bool mPaused;
 		float mStart;			// 再生位置 0 にあたる時刻
@@ -67,11 +54,8 @@ namespace UnityEngine
 			else mStart = Time.time;
 			mPlaying = true;
 		}
-		public void Play(ulong delaySamples) { PlayDelayed(clip != null && clip.frequency > 0 ? (float)delaySamples / clip.frequency : 0f); }
 		public void PlayDelayed(float delay) { mPlaying = true; mPaused = false; mStart = Time.time + delay; }
 		public void Stop() { mPlaying = false; mPaused = false; mOneShotEnd = -1f; }
-		public void Pause() { if (mPlaying && !mPaused) { mPausedAt = time; mPaused = true; } }
-		public void UnPause() { if (mPaused) Play(); }
 
 		public void PlayOneShot(AudioClip shot) { PlayOneShot(shot, 1f); }
 		public void PlayOneShot(AudioClip shot, float volumeScale)

@@ -3,22 +3,12 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum CameraClearFlags { Skybox = 1, SolidColor = 2, Depth = 3, Nothing = 4 }
-
 	public class Camera : Behaviour
 	{
 		public bool orthographic;
-		public float orthographicSize = 5f;
+		public float orthographicSize;
 		public float fieldOfView = 60f;
-		public float nearClipPlane = 0.3f;
-		public float farClipPlane = 1000f;
-		public float depth;
-		public int cullingMask = -1;
-		public Color backgroundColor = new Color(0.19215687f, 0.3019608f, 0.4745098f, 0f);
-		public CameraClearFlags clearFlags = CameraClearFlags.Skybox;
 		public Rect rect = new Rect(0f, 0f, 1f, 1f);
-		public RenderTexture targetTexture;
-		float mAspect = -1f;
 
 		public static Camera main
 		{
@@ -53,18 +43,12 @@ namespace UnityEngine
 		public Rect pixelRect { get { return new Rect(rect.x * Screen.width, rect.y * Screen.height, rect.width * Screen.width, rect.height * Screen.height); } }
 		public float pixelWidth { get { return pixelRect.width; } }
 		public float pixelHeight { get { return pixelRect.height; } }
-		public float aspect
-		{
-			get { return mAspect > 0f ? mAspect : (pixelHeight > 0f ? pixelWidth / pixelHeight : 1f); }
-			set { mAspect = value; }
-		}
-		public void ResetAspect() { mAspect = -1f; }
+		public float aspect { get { return pixelHeight > 0f ? pixelWidth / pixelHeight : 1f; } }
 
 		public Matrix4x4 worldToCameraMatrix
 		{
 			get { return Matrix4x4.Scale(new Vector3(1f, 1f, -1f)) * Matrix4x4.TRS(transform.position, transform.rotation, Vector3.one).inverse; }
 		}
-		public Matrix4x4 cameraToWorldMatrix { get { return worldToCameraMatrix.inverse; } }
 
 		//==================== 座標変換
 		// 距離 d の面で見える高さの半分
@@ -99,19 +83,5 @@ namespace UnityEngine
 			Rect r = pixelRect;
 			return new Vector3(r.width != 0f ? (s.x - r.x) / r.width : 0f, r.height != 0f ? (s.y - r.y) / r.height : 0f, s.z);
 		}
-
-		public Ray ScreenPointToRay(Vector3 s)
-		{
-			Vector3 v = ScreenToViewportPoint(s);
-			if (orthographic)
-			{
-				v.z = nearClipPlane;
-				return new Ray(ViewportToWorldPoint(v), transform.rotation * Vector3.forward);
-			}
-			v.z = 1f;
-			return new Ray(transform.position, ViewportToWorldPoint(v) - transform.position);
-		}
-
-		public Ray ViewportPointToRay(Vector3 v) { return ScreenPointToRay(ViewportToScreenPoint(v)); }
 	}
 }

@@ -5,31 +5,21 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public class YieldInstruction { }
-
-	public sealed class WaitForSeconds : YieldInstruction
+	public sealed class WaitForSeconds
 	{
 		internal float mSeconds;
 		public WaitForSeconds(float seconds) { mSeconds = seconds; }
 	}
 
-	public sealed class WaitForEndOfFrame : YieldInstruction { }
+	public sealed class WaitForEndOfFrame { }
 
-	public class AsyncOperation : YieldInstruction
-	{
-		public bool isDone { get { return true; } }
-		public float progress { get { return 1f; } }
-	}
-
-	public sealed class Coroutine : YieldInstruction
+	public sealed class Coroutine
 	{
 		internal enum Phase { Update, EndOfFrame }
 
 		static List<Coroutine> sAll = new List<Coroutine>();
 
 		internal MonoBehaviour mOwner;
-		internal string mName;
-		internal IEnumerator mRoutine;
 		internal bool mDone;
 		Stack<IEnumerator> mStack = new Stack<IEnumerator>();
 		Phase mPhase;
@@ -37,25 +27,25 @@ namespace UnityEngine
 		float mWaitTime;
 		Coroutine mWaitFor;
 
-		internal static Coroutine Start(MonoBehaviour owner, IEnumerator routine, string name)
+		internal static Coroutine Start(MonoBehaviour owner, IEnumerator routine)
 		{
 			if (!owner.gameObject.activeInHierarchy)
 			{
 				Debug.LogError("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
 				return null;
 			}
-			Coroutine co = new Coroutine { mOwner = owner, mName = name, mRoutine = routine };
+			Coroutine co = new Coroutine { mOwner = owner };
 			co.mStack.Push(routine);
 			sAll.Add(co);
 			co.Step();
 			return co;
 		}
 
-		internal static void Stop(MonoBehaviour owner, Predicate<Coroutine> match)
+		internal static void Stop(MonoBehaviour owner)
 		{
 			foreach (Coroutine co in sAll)
 			{
-				if (ReferenceEquals(co.mOwner, owner) && match(co)) co.mDone = true;
+				if (ReferenceEquals(co.mOwner, owner)) co.mDone = true;
 			}
 		}
 

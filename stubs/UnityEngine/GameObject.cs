@@ -13,22 +13,16 @@ namespace UnityEngine
 		internal bool mIsAsset;		// Resources.Register された原型: シーンの外
 		string mTag = "Untagged";
 
-		public int layer;
 		public string tag { get { return mTag; } set { mTag = value; } }
 
-		public GameObject() : this("New Game Object") { }
-		public GameObject(string name) : this(name, typeof(Transform), true) { }
-		public GameObject(string name, params Type[] components) : this(name)
-		{
-			foreach (Type t in components) AddComponent(t);
-		}
-		GameObject(string name, Type transformType, bool dummy)
+		public GameObject(string name) : this(name, typeof(Transform)) { }
+		GameObject(string name, Type transformType)
 		{
 			this.name = name;
 			Attach((Component)Activator.CreateInstance(transformType, true));
 			Host.AddObject(this);
 		}
-		internal static GameObject CreateBare(string name, Type transformType) { return new GameObject(name, transformType, true); }
+		internal static GameObject CreateBare(string name, Type transformType) { return new GameObject(name, transformType); }
 
 		public Transform transform { get { return (Transform)mComponents[0]; } }
 		public GameObject gameObject { get { return this; } }
@@ -89,10 +83,7 @@ namespace UnityEngine
 		{
 			foreach (RequireComponent req in type.GetCustomAttributes(typeof(RequireComponent), true))
 			{
-				foreach (Type r in new Type[] { req.m_Type0, req.m_Type1, req.m_Type2 })
-				{
-					if (r != null && GetComponent(r) == null) AddComponent(r);
-				}
+				if (GetComponent(req.m_Type0) == null) AddComponent(req.m_Type0);
 			}
 			Component c = (Component)Activator.CreateInstance(type, true);
 			if (c is Transform nt)
@@ -119,14 +110,6 @@ namespace UnityEngine
 			return null;
 		}
 		public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
-		public Component GetComponent(string type)
-		{
-			foreach (Component c in mComponents)
-			{
-				if (!c.mDestroyed && c.GetType().Name == type) return c;
-			}
-			return null;
-		}
 
 		public Component[] GetComponents(Type type)
 		{
@@ -186,26 +169,12 @@ namespace UnityEngine
 		//=============================================================
 		public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
 		public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
-		public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
 		public void SendMessage(string methodName, object value, SendMessageOptions options)
 		{
 			bool received = activeInHierarchy && Host.SendTo(this, methodName, value);
 			if (!received && options == SendMessageOptions.RequireReceiver)
 			{
 				Debug.LogError("SendMessage " + methodName + " has no receiver!");
-			}
-		}
-
-		public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-		{
-			bool received = false;
-			foreach (Component c in GetComponentsInChildren(typeof(Transform)))
-			{
-				received |= Host.SendTo(c.gameObject, methodName, value);
-			}
-			if (!received && options == SendMessageOptions.RequireReceiver)
-			{
-				Debug.LogError("BroadcastMessage " + methodName + " has no receiver!");
 			}
 		}
 

@@ -15,8 +15,6 @@ namespace UnityEngine
 
 		public AnimationCurve(params Keyframe[] keys) { this.keys = keys ?? new Keyframe[0]; }
 
-		public int length { get { return keys.Length; } }
-
 		public float Evaluate(float t)
 		{
 			if (keys.Length == 0) return 0f;

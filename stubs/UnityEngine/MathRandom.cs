@@ -3,22 +3,13 @@ namespace UnityEngine
 {
 	public static class Random
 	{
-		static int mSeed = System.Environment.TickCount;
-		static System.Random mRandom = new System.Random(mSeed);
+		static System.Random mRandom = new System.Random();
 
-		public static int seed
-		{
-			get { return mSeed; }
-			set { mSeed = value; mRandom = new System.Random(value); }
-		}
-
-		// 0～1（両端を含む）
-		public static float value { get { return (float)(mRandom.Next(0, 16777217) / 16777216.0); } }
+		// 0～1
+		public static float value { get { return (float)mRandom.NextDouble(); } }
 
 		// max を含まない
-		public static int Range(int min, int max) { return max <= min ? min : mRandom.Next(min, max); }
-
-		// max を含む
+		public static int Range(int min, int max) { return mRandom.Next(min, max); }
 		public static float Range(float min, float max) { return min + (max - min) * value; }
 	}
 }

@@ -38,38 +38,28 @@ namespace UnityEngine
 			if (deactivated) StopAllCoroutines();
 		}
 
-		public static void print(object message) { Debug.Log(message); }
-
 		//=============================================================
 		// コルーチン
 		//=============================================================
-		public Coroutine StartCoroutine(IEnumerator routine) { return Coroutine.Start(this, routine, null); }
-		public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
-		public Coroutine StartCoroutine(string methodName, object value)
+		public Coroutine StartCoroutine(IEnumerator routine) { return Coroutine.Start(this, routine); }
+		public Coroutine StartCoroutine(string methodName)
 		{
-			MethodInfo m = Host.FindMethod(GetType(), methodName, value != null);
+			MethodInfo m = Host.FindMethod(GetType(), methodName, false);
 			if (m == null)
 			{
 				Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
 				return null;
 			}
-			IEnumerator routine = (IEnumerator)m.Invoke(this, m.GetParameters().Length == 1 ? new object[] { value } : null);
-			return Coroutine.Start(this, routine, methodName);
+			return Coroutine.Start(this, (IEnumerator)m.Invoke(this, null));
 		}
 
-		public void StopCoroutine(string methodName) { Coroutine.Stop(this, c => c.mName == methodName); }
-		public void StopCoroutine(IEnumerator routine) { Coroutine.Stop(this, c => c.mRoutine == routine); }
-		public void StopCoroutine(Coroutine routine) { Coroutine.Stop(this, c => c == routine); }
-		public void StopAllCoroutines() { Coroutine.Stop(this, c => true); }
+		public void StopAllCoroutines() { Coroutine.Stop(this); }
 
 		//=============================================================
 		// Invoke
 		//=============================================================
 		public void Invoke(string methodName, float time) { Host.AddInvoke(this, methodName, time, -1f); }
-		public void InvokeRepeating(string methodName, float time, float repeatRate) { Host.AddInvoke(this, methodName, time, repeatRate); }
 		public void CancelInvoke() { Host.CancelInvoke(this, null); }
 		public void CancelInvoke(string methodName) { Host.CancelInvoke(this, methodName); }
-		public bool IsInvoking() { return Host.IsInvoking(this, null); }
-		public bool IsInvoking(string methodName) { return Host.IsInvoking(this, methodName); }
 	}
 }

@@ -29,7 +29,6 @@ namespace UnityEngine
 		}
 		public static bool operator !=(Object a, Object b) { return !(a == b); }
 		public override bool Equals(object o) { return o is Object ob ? this == ob : (o == null && IsNull(this)); }
-		public override int GetHashCode() { return base.GetHashCode(); }
 
 		//=============================================================
 		// 生成
@@ -61,12 +60,6 @@ namespace UnityEngine
 			Host.QueueDestroy(obj, t);
 		}
 		public static void DestroyObject(Object obj) { Destroy(obj, 0f); }
-		public static void DestroyObject(Object obj, float t) { Destroy(obj, t); }
-		public static void DestroyImmediate(Object obj)
-		{
-			if (IsNull(obj)) return;
-			Host.DestroyNow(obj);
-		}
 
 		public static void DontDestroyOnLoad(Object target) { }
 
@@ -78,7 +71,6 @@ namespace UnityEngine
 			Object[] all = FindObjectsOfType(type);
 			return all.Length > 0 ? all[0] : null;
 		}
-		public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
 
 		public static Object[] FindObjectsOfType(Type type)
 		{
@@ -137,7 +129,6 @@ namespace UnityEngine
 		{
 			GameObject g = GameObject.CreateBare(src.name, src.transform.GetType());
 			g.tag = src.tag;
-			g.layer = src.layer;
 			g.mActiveSelf = src.mActiveSelf;
 			map[src] = g;
 			map[src.transform] = g.transform;

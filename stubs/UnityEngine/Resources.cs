@@ -1,5 +1,4 @@
 // Stand-in for the Unity engine (UnityEngine): Resources, answering what the host registered.
-using System;
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -25,14 +24,8 @@ namespace UnityEngine
 		{
 			return sAssets.TryGetValue(path, out Object obj) && obj ? obj : null;
 		}
-		public static Object Load(string path, Type systemTypeInstance)
-		{
-			Object obj = Load(path);
-			return systemTypeInstance.IsInstanceOfType(obj) ? obj : null;
-		}
-		public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }
 
-		public static AsyncOperation UnloadUnusedAssets() { return null; }
+		public static void UnloadUnusedAssets() { }
 
 		internal static void Clear() { sAssets.Clear(); }
 	}

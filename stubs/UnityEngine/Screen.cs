@@ -1,7 +1,7 @@
 // Stand-in for the Unity engine (UnityEngine): Screen (a 640x1136 portrait phone).
 namespace UnityEngine
 {
-	public enum ScreenOrientation { Unknown, Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight, AutoRotation }
+	public enum ScreenOrientation { Portrait }
 
 	public static class Screen
 	{

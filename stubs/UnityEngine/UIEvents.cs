@@ -11,17 +11,13 @@ namespace UnityEngine.Events
 	{
 		List<UnityAction> mCalls = new List<UnityAction>();
 		public void AddListener(UnityAction call) { mCalls.Add(call); }
-		public void RemoveListener(UnityAction call) { mCalls.Remove(call); }
 		public void RemoveAllListeners() { mCalls.Clear(); }
-		public void Invoke() { foreach (UnityAction c in mCalls.ToArray()) c(); }
 	}
 
 	public class UnityEvent<T0>
 	{
 		List<UnityAction<T0>> mCalls = new List<UnityAction<T0>>();
 		public void AddListener(UnityAction<T0> call) { mCalls.Add(call); }
-		public void RemoveListener(UnityAction<T0> call) { mCalls.Remove(call); }
-		public void RemoveAllListeners() { mCalls.Clear(); }
 		public void Invoke(T0 arg0) { foreach (UnityAction<T0> c in mCalls.ToArray()) c(arg0); }
 	}
 
@@ -29,8 +25,6 @@ namespace UnityEngine.Events
 	{
 		List<UnityAction<T0, T1>> mCalls = new List<UnityAction<T0, T1>>();
 		public void AddListener(UnityAction<T0, T1> call) { mCalls.Add(call); }
-		public void RemoveListener(UnityAction<T0, T1> call) { mCalls.Remove(call); }
-		public void RemoveAllListeners() { mCalls.Clear(); }
 		public void Invoke(T0 arg0, T1 arg1) { foreach (UnityAction<T0, T1> c in mCalls.ToArray()) c(arg0, arg1); }
 	}
 }
@@ -40,10 +34,6 @@ namespace UnityEngine.EventSystems
 	public class UIBehaviour : MonoBehaviour
 	{
 		protected virtual void Awake() { }
-		protected virtual void OnEnable() { }
 		protected virtual void Start() { }
-		protected virtual void OnDisable() { }
-		protected virtual void OnDestroy() { }
-		public virtual bool IsActive() { return isActiveAndEnabled; }
 	}
 }

@@ -5,7 +5,6 @@ namespace UnityEngine
 {
 	public class WWW
 	{
-		public static string EscapeURL(string s) { return EscapeURL(s, Encoding.UTF8); }
 		public static string EscapeURL(string s, Encoding e) { return System.Web.HttpUtility.UrlEncode(s, e); }
 	}
 }

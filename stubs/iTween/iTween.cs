@@ -40,7 +40,6 @@ public class iTween : MonoBehaviour
 	public enum LoopType
 	{
 		none,
-		loop,
 		pingPong,
 	}
 
@@ -148,8 +147,7 @@ public class iTween : MonoBehaviour
 				return;
 			}
 			mPercent -= 1f;
-			if (mLoopType == LoopType.pingPong) mReverse = !mReverse;
-			else mApplied = Vector3.zero;
+			mReverse = !mReverse;		// pingPong: 折り返す
 		}
 		Apply(mReverse ? 1f - mPercent : mPercent);
 	}
