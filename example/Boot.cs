@@ -229,7 +229,7 @@ namespace RulerFlick
 		//---------------------------------
 		// 一行を実行し、出力した文を返す（quit なら null）。wait 以外は行の後に STEP_TIME だけ回す
 		//   tap <Message> [int] / dialog <n> / type <text> / drag x0 y0 x1 y1 [2] / key <KeyCode>
-		//   contact <object> <tag> / wait <seconds> / screen / quit
+		//   contact <object> <tag> / leave / wait <seconds> / screen / quit
 		//---------------------------------
 		public static string Run( string _line )
 		{
@@ -257,6 +257,7 @@ namespace RulerFlick
 		{
 			switch( _words[0] ){
 			case "quit":
+				Application.Quit();
 				return false;
 			case "tap":
 				Tap( _words[1], _words.Length > 2 ? (object)int.Parse( _words[2] ) : null, _output );
@@ -265,7 +266,7 @@ namespace RulerFlick
 				PressDialog( int.Parse( _words[1] ), _output );
 				break;
 			case "type":
-				TypeText( _line.Trim().Substring( 4 ).Trim(), _output );
+				TypeText( _line.TrimStart().Substring( 5 ), _output );
 				break;
 			case "drag":
 				Drag( new Vector3( float.Parse( _words[1] ), float.Parse( _words[2] ), 0f ), new Vector3( float.Parse( _words[3] ), float.Parse( _words[4] ), 0f ), _words.Length > 5 && _words[5] == "2" );
@@ -275,6 +276,10 @@ namespace RulerFlick
 				break;
 			case "contact":
 				Contact( _words[1], _words[2], _output );
+				break;
+			case "leave":
+				Host.ApplicationPause( true );
+				Host.ApplicationPause( false );
 				break;
 			case "wait":
 				Host.Run( float.Parse( _words[1] ) );
@@ -290,12 +295,15 @@ namespace RulerFlick
 		}
 
 		//---------------------------------
-		// tap: ボタンのメッセージをシーンのルートへ。無ければそれを受ける物へ
+		// tap: 指が触れて動かずに離れ、表示中のそのボタンがメッセージを送る
 		//---------------------------------
 		static void Tap( string _message, object _arg, StringBuilder _output )
 		{
-			GameObject scene = ActiveScene();
-			GameObject target = scene != null && HasReceiver( scene, _message ) ? scene : FindReceiver( scene, _message );
+			Input.SetMouse( true, Input.mousePosition );
+			Host.Frame();
+			Input.SetMouse( false, Input.mousePosition );
+			Host.Frame();
+			GameObject target = FindReceiver( ActiveScene(), _message, _arg != null, Array.IndexOf( Scenes.ROOT_BUTTONS, _message ) >= 0 );
 			if( target == null ){
 				_output.AppendLine( "no receiver for " + _message );
 				return;
@@ -307,12 +315,13 @@ namespace RulerFlick
 			}
 		}
 
-		static bool HasReceiver( GameObject _g, string _message )
+		// 数の付いたボタン（tap の [int]）なら引数一つで受ける物
+		static bool HasReceiver( GameObject _g, string _message, bool _withArg )
 		{
 			foreach( MonoBehaviour mb in _g.GetComponents<MonoBehaviour>() ){
 				for( Type t = mb.GetType(); t != null && t != typeof(MonoBehaviour); t = t.BaseType ){
 					foreach( MethodInfo m in t.GetMethods( BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly ) ){
-						if( m.Name == _message && m.GetParameters().Length < 2 ){
+						if( m.Name == _message && m.GetParameters().Length < 2 && ( !_withArg || m.GetParameters().Length == 1 ) ){
 							return true;
 						}
 					}
@@ -321,20 +330,23 @@ namespace RulerFlick
 			return false;
 		}
 
-		// 表示中のシーンの中を先に、それから起動シーンのマネージャーを探す
-		static GameObject FindReceiver( GameObject _scene, string _message )
+		// 表示中のシーンの中（リザルトやメニューなど上に出ている物）を先に、それからシーンのルート（_rootFirst なら先）、起動シーンのマネージャーを探す
+		static GameObject FindReceiver( GameObject _scene, string _message, bool _withArg, bool _rootFirst )
 		{
 			List<GameObject> order = new List<GameObject>();
 			if( _scene != null ){
 				foreach( Transform t in _scene.GetComponentsInChildren<Transform>() ){
-					order.Add( t.gameObject );
+					if( t.gameObject != _scene ){
+						order.Add( t.gameObject );
+					}
 				}
+				order.Insert( _rootFirst ? 0 : order.Count, _scene );
 			}
 			foreach( MonoBehaviour mb in UnityEngine.Object.FindObjectsOfType<MonoBehaviour>() ){
 				order.Add( mb.gameObject );
 			}
 			foreach( GameObject g in order ){
-				if( g.activeInHierarchy && HasReceiver( g, _message ) ){
+				if( g.activeInHierarchy && HasReceiver( g, _message, _withArg ) ){
 					return g;
 				}
 			}
@@ -401,14 +413,18 @@ namespace RulerFlick
 				_output.AppendLine( "no object " + _name );
 				return;
 			}
-			// 触れる物：その体の一部の当たり（定規の当たりが体の子であるように）
-			GameObject body = new GameObject( _tag );
-			body.tag = _tag;
-			GameObject other = new GameObject( _tag );
-			other.tag = _tag;
-			other.transform.parent = body.transform;
+			// 触れる物：その体の一部の当たり（定規の当たりが体の子であるように）。タグごとに一組を作り、次からは使い回す
+			GameObject other = GameObject.Find( _tag + "/" + _tag );
+			if( other == null ){
+				GameObject body = new GameObject( _tag );
+				body.tag = _tag;
+				other = new GameObject( _tag );
+				other.tag = _tag;
+				other.transform.parent = body.transform;
+				other.AddComponent<BoxCollider>();
+			}
 			other.transform.position = target.transform.position;
-			Collider collider = other.AddComponent<BoxCollider>();
+			Collider collider = other.GetComponent<Collider>();
 			target.SendMessage( "OnTriggerEnter", collider, SendMessageOptions.DontRequireReceiver );
 			target.SendMessage( "OnCollisionEnter", new Collision( other, Vector3.zero, new ContactPoint( target.transform.position, Vector3.up ) { otherCollider = collider } ), SendMessageOptions.DontRequireReceiver );
 		}

@@ -1,10 +1,11 @@
 using System;
 using System.Text;
+using UnityEngine;
 
 namespace RulerFlick
 {
 	//==============================
-	// 起動：起動シーンを組んでタイトルまで回し、標準入力の行で操作する（入力が尽きたら終わる）
+	// 起動：起動シーンを組んでタイトルまで回し、標準入力の行で操作する（quit か入力が尽きたら、アプリを終えて終わる）
 	//==============================
 	public static class Program
 	{
@@ -12,11 +13,9 @@ namespace RulerFlick
 		{
 			Console.OutputEncoding = Encoding.UTF8;
 			Boot.Start();
-			string line;
-			while( ( line = Console.ReadLine() ) != null ){
-				if( Boot.Run( line ) == null ){
-					break;
-				}
+			// 入力が尽きたら quit と同じ（Application.Quit で PlayerPrefs を書く）
+			while( !Host.QuitRequested ){
+				Boot.Run( Console.ReadLine() ?? "quit" );
 			}
 			return 0;
 		}

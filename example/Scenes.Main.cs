@@ -93,6 +93,7 @@ namespace RulerFlick
 			Wire.Set( menu, "sceneMain", main );
 			menu.mChallengeStageManager = stageManager;
 			Wire.Fill( menu );
+			menu.mHelpObject.SetActive( false );
 			main.mMenuObject = Hidden( menu );
 
 			// リザルト
@@ -114,6 +115,9 @@ namespace RulerFlick
 			main.mHelpObject.SetActive( false );
 			main.mHelpFade.SetActive( false );
 		}
+
+		// リザルトの上でもシーンのルート（Scene_Main）へ送るボタン：リトライは Scene_Main がリザルトのハートから払う
+		public static readonly string[] ROOT_BUTTONS = { "ClickRetryButton" };
 
 		// 繋いだ部品 _children を同じ部品の _parent の子へ
 		static void Under( Component _c, string _parent, params string[] _children )

@@ -122,23 +122,6 @@ public class ChallengeRankingTests
 		Assert.Equal(GameSaveData.CHALLENGE_HEART_MAX, GameSaveData.GetHeartNum());
 	}
 
-	// 記録の送信（Scene_Main.SendScoreRanking と同じ呼び方）
-	static void Send(GameSaveData.PlayMode _mode, string _record, int _distance = -1)
-	{
-		NiftyNetwork.Instance.CallSendRank(GameSaveData.GetUserName(), _record, new[] { 3, 12 }, _distance, true, null, _mode);
-		Host.Run(0.5f);
-	}
-
-	// チャレンジのゴール（Scene_Main.StateResult と同じく、その日のベストの時だけ送る）
-	static void ClearChallenge(string _time)
-	{
-		if (NiftyNetwork.Instance.isChallengeBestScore(_time))
-		{
-			NiftyNetwork.Instance.SetNowChallengeRecord(_time);
-			Send(GameSaveData.PlayMode.CHALLENGE, _time);
-		}
-	}
-
 	// 弾いてゴールの机に止まり、リザルトまで（その間の出力を返す）
 	static string Clear() => Run("drag 320 500 320 300", "contact Ruler_0(Clone) StageGoal", "wait 4");
 	static string NowTime => Boot.ActiveScene().GetComponent<Scene_Main>().GetNowTime();
@@ -209,25 +192,29 @@ public class ChallengeRankingTests
 	public void RankingsListEachModeInOrderWithTheOwnRank()
 	{
 		Start();
-		Player("EasyRanking", "ゆい", "record", "00:30.00");
-		Player("EasyRanking", "はな", "record", "00:50.00");
-		Player("EasyRanking", "あかり", "record", "01:10.00");
+		Player("EasyRanking", "ゆい", "record", "00:00.01");
+		Player("EasyRanking", "はな", "record", "50:00.00");
+		Player("EasyRanking", "あかり", "record", "59:00.00");
 		Player("EndlessRanking", "ほのか", "distance", 900);
 		Player("EndlessRanking", "しずく", "distance", 2500);
 		Player("ChallengeRanking", "ゆい", "1days", "00:20.00", "2024/05");
 		Player("ChallengeRanking", "はな", "30days", "00:35.00", "2024/04");
-		Send(GameSaveData.PlayMode.EASY, "00:45.00");
+		GameSaveData.SetBestTime(GameSaveData.PlayMode.HARD, 2.11);
 
-		// リザルトからそのモードのランキングへ行き、リザルトへ戻る
+		// クリアしたリザルトからそのモードのランキングへ行き、リザルトへ戻る
 		PlayerPrefs.SetInt("PREF_STARTING_MAIN", 1);
-		Game.Run("tap ClickSkipButton", "wait 2", "tap ClickStartButton", "wait 1", "tap ClickEasyButton", "wait 30", "contact Ruler_0(Clone) GoalCheck", "wait 5", "dialog 1", "wait 3");
-		string easy = Run("tap ClickRankingButton", "wait 3", "screen");
-		Assert.Matches("(?s)Title: はなランキング.*MyRank: 2.*ゆい.*00:30.00.*たろう.*00:45.00.*はな.*Rank: 4.*あかり", easy);
+		Game.Run("tap ClickSkipButton", "wait 2", "tap ClickStartButton", "wait 1", "tap ClickEasyButton", "wait 30");
+		Clear();
+		string time = NowTime;
+		string easy = Run("wait 4", "dialog 0", "tap ClickRankingButton", "wait 3", "screen");
+		Assert.Matches("(?s)Title: はなランキング.*MyRank: 2.*ゆい.*00:00.01.*たろう.*" + time + ".*はな.*Rank: 4.*あかり", easy);
 		Game.Run("tap ClickBackButton", "wait 3");
 		Assert.True(In(SceneManager.SCENE_TYPE.MAIN));
 
-		// タイトルから：エンドレスは距離の長い順、チャレンジは今回と前回
-		Game.Run("tap ClickTitleButton", "wait 3", "tap ClickRankingButton", "wait 2");
+		// タイトルから：モードごとの自分のベスト（リザルトと同じ）、エンドレスは距離の長い順、チャレンジは今回と前回
+		string top = Run("tap ClickTitleButton", "wait 3", "tap ClickRankingButton", "wait 2", "screen");
+		Assert.Contains("easyTimeText: " + time, top);
+		Assert.Contains("hardTimeText: 00:02.11", top);
 		Assert.Matches("(?s)ほのかランキング.*mScore: 未登録.*しずく.*2500 cm.*ほのか.*900 cm", Run("tap ClickEndlessButton", "wait 1", "screen"));
 		Game.Run("tap ClickBackButton", "wait 2");
 		string today = Run("tap ClickChallengeButton", "wait 1", "screen");
@@ -244,10 +231,10 @@ public class ChallengeRankingTests
 	public void YesterdaysChallengeRankWithinTheBorderPaysOnceOnTheTitle()
 	{
 		Start();
-		Player("ChallengeRanking", "ゆい", "1days", "00:20.00", "2024/05");
+		Player("ChallengeRanking", "ゆい", "1days", "00:00.01", "2024/05");
 		ToChallenge();
-		ClearChallenge("00:40.00");
-		Game.Run("tap ClickMenuButton", "tap ClickTitleButton", "wait 3");
+		Clear();
+		Game.Run("wait 4", "tap ClickTitleButton", "wait 3");
 		int points = GameSaveData.GetRulerPoint();
 
 		// 次の日、タイトルがサーバーデータを読むと昨日の順位（２位）で報酬

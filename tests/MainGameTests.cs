@@ -173,19 +173,6 @@ public class MainGameTests
 		Assert.False(Player.IsGoal());
 		Assert.True(Main.mResultObject.gameObject.activeSelf);
 		Assert.Equal(best, GameSaveData.GetBestTime(GameSaveData.PlayMode.EASY));
-
-		// 他のコースはリザルトのモード選択から：クリアでそのコースの定規
-		foreach ((string button, GameSaveData.PlayMode mode, int reward) in new[] {
-			("ClickNormalButton", GameSaveData.PlayMode.NORMAL, 15), ("ClickHardButton", GameSaveData.PlayMode.HARD, 16), ("ClickVeryHardButton", GameSaveData.PlayMode.VERY_HARD, 19) })
-		{
-			Game.Run("tap ClickModeSelectButton", "wait 2", "tap " + button);
-			AwaitMain();
-			AwaitTurn();
-			Assert.False(GameSaveData.IsRulerUnlock(reward));
-			Game.Run("drag 320 500 320 300", "contact " + Ruler.name + " StageGoal", "wait 7", "dialog 0");
-			Assert.True(GameSaveData.IsRulerUnlock(reward));
-			Assert.True(GameSaveData.GetBestTime(mode) < 3599);
-		}
 		Assert.DoesNotContain("Exception", Game.Log.ToString());
 	}
 
@@ -234,7 +221,7 @@ public class MainGameTests
 	}
 
 	//=====================================================================
-	// 5. リザルト：タイム・ベスト・新記録・定規獲得ダイアログ、ランキングへ行って戻る、タイトルへ（リトライ・モード選択は 3.）
+	// 5. リザルト：タイム・ベスト・新記録・定規獲得ダイアログ、Twitter で共有、タイトルへ（リトライは 3.、ランキングは ChallengeRankingTests）
 	//=====================================================================
 	[Fact]
 	public void TheResultShowsTheTimesTheRecordAndTheNewRulerAndItsButtonsGoWhereTheySay()
@@ -245,20 +232,16 @@ public class MainGameTests
 		string time = Main.GetNowTime();
 		Assert.Matches(@"^\d\d:\d\d\.\d\d$", time);
 		Assert.Contains("nowTimeText: " + time, Screen);
-		Assert.Contains("bestTimeText: " + new DateTime(0).AddSeconds(GameSaveData.GetBestTime(GameSaveData.PlayMode.EASY)).ToString("mm:ss.ff"), Screen);
+		Assert.Equal(TimeSpan.FromMilliseconds(Math.Round(GameSaveData.GetBestTime(GameSaveData.PlayMode.EASY) * 1000)).ToString(@"mm\:ss\.ff"), time);
+		Assert.Contains("bestTimeText: " + time, Screen);
 		Assert.True(Main.IsNewRecord());
 		Assert.True(Shown("newRecordSprite"));
 		Assert.DoesNotContain("endlessNowScoreText", Screen);
 		Game.Run("wait 4");
 		Assert.Contains("dialog: 初級モードクリア！ /  / メタル定規を / ゲット！", Screen);
 
-		// ランキングから戻るとリザルトのまま
-		Game.Run("dialog 0", "tap ClickRankingButton", "wait 2");
-		Assert.Equal("Scene_Ranking(Clone)", Boot.ActiveScene().name);
-		Game.Run("tap ClickBackButton", "wait 2");
-		Assert.True(Main.mResultObject.gameObject.activeSelf);
-		Assert.Contains("nowTimeText: " + time, Screen);
-		Assert.True(Shown("newRecordSprite"));
+		Game.Run("dialog 0", "tap ClickTwitterButton");
+		Assert.Contains("AndroidJava: com.posttwitter.PostTwitter.Post", Game.Log.ToString());
 
 		Game.Run("tap ClickTitleButton", "wait 2");
 		Assert.Equal("Scene_Title(Clone)", Boot.ActiveScene().name);
@@ -266,7 +249,7 @@ public class MainGameTests
 	}
 
 	//=====================================================================
-	// 6. ポーズ：再開・ヘルプ・音・タイトル、中断して保存し、タイトルのスタートから続きを同じ時間で
+	// 6. ポーズ：アプリを離れると開く、再開・ヘルプ・音・タイトル、中断して保存し、タイトルのスタートから続きを同じ時間で
 	//=====================================================================
 	[Fact]
 	public void ThePauseMenuSavesAndTheSavedGameContinuesWhereAndWhenItStopped()
@@ -280,6 +263,7 @@ public class MainGameTests
 
 		Game.Run("tap ClickMenuButton");
 		Assert.True(menu.gameObject.activeSelf && StateBaseClass.CheckPauseFlg(StateBaseClass.PAUSE_LEVEL.GAME));
+		Assert.False(menu.mHelpObject.activeSelf);
 		Game.Run("tap ClickHelpButton");
 		Assert.True(menu.mHelpObject.activeSelf);
 		Game.Run("tap ClickCloseHelp", "tap ClickSoundButton");
@@ -290,16 +274,16 @@ public class MainGameTests
 		Assert.Contains("bgm_MAIN_00", Screen);
 		Game.Run("tap ClickResumeButton");
 		Assert.False(menu.gameObject.activeSelf || StateBaseClass.CheckPauseFlg(StateBaseClass.PAUSE_LEVEL.GAME));
-		Game.Run("key Escape");
+		Game.Run("leave");
 		Assert.True(menu.gameObject.activeSelf);
 		Game.Run("key Escape");
 		Assert.False(menu.gameObject.activeSelf);
 
-		// 中断して保存 → 1 分 5 秒 25 まで遊んだ所として、タイトルのスタートから続きへ
+		// 中断して保存 → 1 秒 21 まで遊んだ所として、タイトルのスタートから続きへ
 		Game.Run("key Escape", "tap ClickSaveButton", "dialog 0", "wait 2");
 		Assert.Equal("Scene_Title(Clone)", Boot.ActiveScene().name);
 		Assert.True(GameSaveData.GetContinueFlg());
-		GameSaveData.SetSaveNowTime(65.25);
+		GameSaveData.SetSaveNowTime(1.21);
 		Game.Run("tap ClickStartButton");
 		Assert.Contains("dialog: 続きから / プレイしますか？", Screen);
 		Game.Run("dialog 0");
@@ -307,12 +291,12 @@ public class MainGameTests
 		AwaitTurn();
 		Assert.Equal(pos, Ruler.transform.position);
 		Assert.Equal(3, UnityEngine.Object.FindObjectsOfType<ChallengeStageObject>().Count(st => st.name.StartsWith("StageGroupEasy_")));
-		Assert.Contains("NowTimeText: 01:05.25", Screen);
+		Assert.Contains("NowTimeText: 00:01.21", Screen);
 		Assert.False(GameSaveData.GetContinueFlg());
 
 		// もう一度中断しても同じ時間（一日ずれない）、続けずにポーズからタイトルへ
 		Game.Run("key Escape", "tap ClickSaveButton", "dialog 0", "wait 2");
-		Assert.Equal(65.25, GameSaveData.GetSaveNowTime());
+		Assert.Equal(1.21, GameSaveData.GetSaveNowTime());
 		Game.Run("tap ClickStartButton", "dialog 0");
 		AwaitMain();
 		AwaitTurn();

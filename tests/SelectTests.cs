@@ -59,11 +59,9 @@ public class SelectTests
 		Game.Run("drag 500 350 200 350", "wait 2");
 		Assert.Equal(1, list.GetNowAnchorNo());
 		Assert.Equal(-750f, list.mScrollObj.transform.localPosition.x, 1);
-		Game.Run("tap ClickPuckFrame 13");	// めくった指のままでは選ばない
-		Assert.Equal(0, RulerStatusManager.GetUseRulerNo());
 
-		// 開いている定規（コラボ）を選ぶとストアへ
-		Game.Run("drag 300 300 300 300", "tap ClickPuckFrame 13", "tap ClickClusterBattleButton", "tap ClickPuckFrame 14", "tap ClickClusterBattleButton");
+		// めくった後に触れた枠を選ぶ。開いている定規（コラボ）を選ぶとストアへ
+		Game.Run("tap ClickPuckFrame 13", "tap ClickClusterBattleButton", "tap ClickPuckFrame 14", "tap ClickClusterBattleButton");
 		Assert.Equal(13, RulerStatusManager.GetUseRulerNo());
 		Assert.Contains("jp.co.dravito.lormerio.droperaser", Game.Log.ToString());
 		Assert.Contains("jp.co.dravito.lormerio.clusterbattleofficial", Game.Log.ToString());

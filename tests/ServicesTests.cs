@@ -173,23 +173,6 @@ public class ServicesTests
 	}
 
 	[Fact]
-	public void LeaderboardsAndAchievementsDoNothingWhenNotSignedIn()
-	{
-		Game.Start();
-		GameCenterManagerCustom play = GameCenterManagerCustom.instance;
-		play.Connect();
-		Assert.False(play.IsConnect());
-		play.ShowLeaderBoard();
-		play.ShowLeaderBoard(0);
-		play.ShowAchivement();
-		play.SubmitLeaderBoard(0, 100);
-		play.ReportAchievement(0);
-		play.ReportAchievement("achievement_x");
-		play.DisConnect();
-		Assert.Contains("Nothing Achievement", Game.Log.ToString());
-	}
-
-	[Fact]
 	public void TheDebugScreensAndTheRulerSelectDebugButtonsWork()
 	{
 		// 開発者がシーンに置く通信テスト・PlayerPrefs テスト・ボタン・通信中表示

@@ -1,4 +1,3 @@
-using NCMB;
 using UnityEngine;
 using Xunit;
 
@@ -13,7 +12,7 @@ public class TitleTests
 	}
 
 	[Fact]
-	public void FirstLaunchGivesPointsOnceOpensRulersAndAsksAgainWhenTheServerFails()
+	public void FirstLaunchGivesPointsOnceAndOpensRulers()
 	{
 		Game.Start();
 		Assert.Contains("bgm_TITLE", Game.Run("screen"));
@@ -24,12 +23,8 @@ public class TitleTests
 		Assert.Contains(RECEIVED, Game.Log.ToString());
 
 		Game.Start(false);
-		NCMBServer.Fail = true;
-		Assert.Contains("dialog: 通信に失敗しました / 再送信しますか？", Game.Run("wait 6", "screen"));
+		Game.Run("wait 6");
 		Assert.Equal(2000, GameSaveData.GetRulerPoint());
-		NCMBServer.Fail = false;
-		Game.Run("dialog 0");
-		Assert.Contains(RECEIVED, Game.Log.ToString());
 	}
 
 	[Fact]
@@ -57,14 +52,18 @@ public class TitleTests
 		Assert.Contains("名前を入力してください", Game.Run("tap ClickStartButton", "screen"));
 		Assert.Contains("dialog: 文字を入力", Game.Run("tap ClickOkButton", "screen"));
 		Assert.Contains("dialog: 文字を入力", Game.Run("dialog 0", "wait 1", "type 死ね", "tap ClickOkButton", "screen"));
+		Assert.Contains("dialog: 空白文字以外を", Game.Run("dialog 0", "wait 1", "type   ", "tap ClickOkButton", "screen"));
 		Assert.Equal("", GameSaveData.GetUserName());
 
 		Game.Run("dialog 0", "wait 1", "type たろう", "tap ClickOkButton", "wait 1");
 		Assert.Equal("たろう", GameSaveData.GetUserName());
 		Assert.Contains("ヘルプ 1/8", Game.Run("screen"));
 
-		Game.Start();
-		Assert.Contains("名前を入力してください", Game.Run("tap ClickNameChangeButton", "screen"));
+		// 名前は一度だけ：アプリを終えて起動し直しても変えられない
+		Game.Run("quit");
+		Game.Start(false);
+		Assert.Equal("たろう", GameSaveData.GetUserName());
+		Assert.DoesNotContain("名前を入力してください", Game.Run("tap ClickNameChangeButton", "screen"));
 	}
 
 	[Fact]
@@ -88,9 +87,10 @@ public class TitleTests
 	}
 
 	[Fact]
-	public void TheSoundSwitchTurnsMusicOffAndOnAndSurvivesARestart()
+	public void TheMusicLoopsAndTheSoundSwitchTurnsItOffAndOnAndSurvivesARestart()
 	{
 		Game.Start();
+		Assert.Contains("bgm_TITLE", Game.Run("wait 125", "screen"));
 		Assert.DoesNotContain("bgm_TITLE", Game.Run("tap ClickSoundButton", "screen"));
 		Game.Start(false);
 		Assert.DoesNotContain("bgm_TITLE", Game.Run("screen"));

@@ -42,23 +42,8 @@ public class AudioManager : SingletonCustom<AudioManager>
 	private bool			mSeFlg;			// SEを鳴らすか
 
 	void Awake() {
-		mBgmSource = CreateSource( mBgmSource, (int)BGM_INDEX.MAX_NUM );
-		mSeSource = CreateSource( mSeSource, (int)SE_INDEX.MAX_NUM );
 		mBgmFlg = PlayerPrefs.GetInt( PREF_BGM_FLG, 1 ) == 1;
 		mSeFlg = PlayerPrefs.GetInt( PREF_SE_FLG, 1 ) == 1;
-	}
-
-	// 足りないAudioSourceを作る
-	private AudioSource[] CreateSource( AudioSource[] _source, int _num ) {
-		AudioSource[] source = new AudioSource[_num];
-		for( int i = 0; i < _num; i++ ){
-			if( _source != null && i < _source.Length && _source[i] != null ){
-				source[i] = _source[i];
-			}else{
-				source[i] = gameObject.AddComponent<AudioSource>();
-			}
-		}
-		return source;
 	}
 
 	private void Play( AudioSource _source, bool _loop, float _delay, float _vol, float _pitch ) {
@@ -75,7 +60,7 @@ public class AudioManager : SingletonCustom<AudioManager>
 	//---------------------------------
 	// BGM
 	//---------------------------------
-	public void BgmPlay( BGM_INDEX _index, bool _loop = false, float _delay = 0.0f, float _vol = 1.0f, float _pitch = 1.0f ) {
+	public void BgmPlay( BGM_INDEX _index, bool _loop = true, float _delay = 0.0f, float _vol = 1.0f, float _pitch = 1.0f ) {
 		if( !mBgmFlg ){
 			return;
 		}

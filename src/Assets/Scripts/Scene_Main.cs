@@ -130,7 +130,7 @@ public class Scene_Main : StateBaseClass {
 				stopWatch = new StopWatchWithOffset();
 			} else {
 				DateTime counter = new DateTime(0);
-				counter = counter.AddSeconds((double)GameSaveData.GetSaveNowTime());
+				counter = counter.AddMilliseconds(Math.Round((double)GameSaveData.GetSaveNowTime() * 1000));
 				
 				TimeSpan timeSpan = new TimeSpan(counter.Day - 1,counter.Hour,counter.Minute,counter.Second,counter.Millisecond);
 				
@@ -428,7 +428,7 @@ public class Scene_Main : StateBaseClass {
 						isNewRecord = SingletonCustom<NiftyNetwork>.Instance.isChallengeBestScore(nowTimeText.text);
 						if (isNewRecord) {
 							SingletonCustom<NiftyNetwork>.Instance.SetNowChallengeRecord(
-								(new DateTime(0).AddSeconds(ToRoundDown(stopWatch.ElapsedTimeSpan.TotalSeconds, 2)).ToString("mm:ss.ff")));
+								(new DateTime(0).AddMilliseconds(Math.Round(ToRoundDown(stopWatch.ElapsedTimeSpan.TotalSeconds, 2) * 1000)).ToString("mm:ss.ff")));
 							if (SingletonCustom<NiftyNetwork>.Instance.IsRegisteredToday()) {
 								SendScoreRanking();
 							} else {
@@ -473,7 +473,7 @@ public class Scene_Main : StateBaseClass {
 			Debug.Log("1" + RulerStatusManager.GetUseChallengeRulerNo());
 			SingletonCustom<NiftyNetwork>.Instance.CallSendRank(
 				GameSaveData.GetUserName(),
-				new DateTime(0).AddSeconds(ToRoundDown(stopWatch.ElapsedTimeSpan.TotalSeconds, 2)).ToString("mm:ss.ff"),
+				new DateTime(0).AddMilliseconds(Math.Round(ToRoundDown(stopWatch.ElapsedTimeSpan.TotalSeconds, 2) * 1000)).ToString("mm:ss.ff"),
 				new int[]{RulerStatusManager.GetUseRulerNo(), RulerStatusManager.GetUseChallengeRulerNo()},
 				-1,
 				true,
@@ -493,7 +493,7 @@ public class Scene_Main : StateBaseClass {
 		} else {
 			SingletonCustom<NiftyNetwork>.Instance.CallSendRank(
 				GameSaveData.GetUserName(),
-				new DateTime(0).AddSeconds(ToRoundDown(stopWatch.ElapsedTimeSpan.TotalSeconds, 2)).ToString("mm:ss.ff"),
+				new DateTime(0).AddMilliseconds(Math.Round(ToRoundDown(stopWatch.ElapsedTimeSpan.TotalSeconds, 2) * 1000)).ToString("mm:ss.ff"),
 				new int[2],
 				-1,
 				true,

@@ -34,7 +34,7 @@ public class Tk2dDialogManager : SingletonCustom<Tk2dDialogManager>
 
 	//---------------------------------
 	// ボタン１つ（押すと _target へ _method を送る。_target が null なら閉じるだけ）
-	// 位置・幅・高さは負の値で既定、_isVertical でボタンを縦に並べる
+	// 位置・幅・高さは負の値で既定（最後の bool は呼び出し側がみな false）
 	//---------------------------------
 	public void OpenDialog( string _message, GameObject _target = null, string _method = "", float _posX = -1f, float _posY = 0f, float _width = -1f, float _height = -1f, bool _isVertical = false )
 	{
@@ -76,8 +76,7 @@ public class Tk2dDialogManager : SingletonCustom<Tk2dDialogManager>
 
 			mButtonList[i].mTexture.TextureName = BUTTON_DEF_TEXTURE;
 			mButtonList[i].SetButtonText( _labels[i] );
-			float offset = ( i - ( _labels.Length - 1 ) / 2f ) * ( ( _isVertical ? mButtonList[i].GetSize().y : mButtonList[i].GetWidth() ) + BUTTON_SPACE );
-			mButtonList[i].transform.localPosition = _isVertical ? new Vector3( 0f, -offset, 0f ) : new Vector3( offset, 0f, 0f );
+			mButtonList[i].transform.localPosition = new Vector3( ( i - ( _labels.Length - 1 ) / 2f ) * ( mButtonList[i].GetWidth() + BUTTON_SPACE ), 0f, 0f );
 			log += " [" + i + ":" + _labels[i] + "]";
 		}
 		Debug.Log( log );

@@ -87,7 +87,7 @@ public class Scene_Ranking : MonoBehaviour
 		}
 		else
 		{
-			DateTime time = new DateTime().AddSeconds(minTime);
+			DateTime time = new DateTime().AddMilliseconds(Math.Round(minTime * 1000));
 			easyTimeText.text = time.ToString("mm:ss.ff");
 		}
 
@@ -98,7 +98,7 @@ public class Scene_Ranking : MonoBehaviour
 		}
 		else
 		{
-			DateTime time = new DateTime().AddSeconds(minTime);
+			DateTime time = new DateTime().AddMilliseconds(Math.Round(minTime * 1000));
 			normalTimeText.text = time.ToString("mm:ss.ff");
 		}
 
@@ -109,7 +109,7 @@ public class Scene_Ranking : MonoBehaviour
 		}
 		else
 		{
-			DateTime time = new DateTime().AddSeconds(minTime);
+			DateTime time = new DateTime().AddMilliseconds(Math.Round(minTime * 1000));
 			hardTimeText.text = time.ToString("mm:ss.ff");
 		}
 
@@ -120,7 +120,7 @@ public class Scene_Ranking : MonoBehaviour
 		}
 		else
 		{
-			DateTime time = new DateTime().AddSeconds(minTime);
+			DateTime time = new DateTime().AddMilliseconds(Math.Round(minTime * 1000));
 			veryHardTimeText.text = time.ToString("mm:ss.ff");
 		}
 

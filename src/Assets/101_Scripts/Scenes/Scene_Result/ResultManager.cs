@@ -224,7 +224,7 @@ public class ResultManager : StateBaseClass
             else
             {
                 System.DateTime clearTime = new System.DateTime(0);
-                System.DateTime bestTimeDateTime = clearTime.AddSeconds(GameSaveData.GetBestTime(GameSaveData.GetPlayMode()));
+                System.DateTime bestTimeDateTime = clearTime.AddMilliseconds(Math.Round(GameSaveData.GetBestTime(GameSaveData.GetPlayMode()) * 1000));
                 this.bestTimeText.text = bestTimeDateTime.ToString("mm:ss.ff");
             }
 
@@ -600,12 +600,6 @@ public class ResultManager : StateBaseClass
     }
 
     private void CompleteEndlessRulerReleaseDialog()
-    {
-        CheckEndlessRulerReleaseDialog();
-    }
-
-    // 定規獲得ダイアログ(ResultRulerUnlock)を閉じた時
-    private void CheckUnlockRuler()
     {
         CheckEndlessRulerReleaseDialog();
     }
