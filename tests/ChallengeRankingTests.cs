@@ -253,7 +253,7 @@ public class ChallengeRankingTests
 	static void Unlocked()
 	{
 		Assert.False(NiftyNetwork.Instance.GetAccessFlg());
-		Assert.False(((GameObject)Wire.Get(UnityEngine.Object.FindObjectOfType<AccessDialog>(), "circle")).activeSelf);
+		Assert.False(((GameObject)Wire.Get(UnityEngine.Object.FindObjectsOfType<AccessDialog>()[0], "circle")).activeSelf);
 		Assert.False(SingletonCustom<Tk2dDialogManager>.Instance.IsOpenDialog());
 	}
 

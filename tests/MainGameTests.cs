@@ -313,7 +313,6 @@ public class MainGameTests
 	public void TheStageGimmicksRun()
 	{
 		ToMain("ClickEasyButton");
-		UnityEngine.Random.seed = 1;
 		AwaitTurn();
 		Vector3 at(string _name) => GameObject.Find(_name).transform.localPosition;
 		Quaternion turn(string _name) => GameObject.Find(_name).transform.rotation;
@@ -337,7 +336,9 @@ public class MainGameTests
 		foreach (ChallengeStageObject stage in UnityEngine.Object.FindObjectsOfType<ChallengeStageObject>())
 		{
 			Transform side = stage.transform.Find("DeskSide");
-			Assert.Equal(1, side.Cast<Transform>().Count(t => t.gameObject.activeSelf));
+			int shown = 0;
+			foreach (Transform t in side) if (t.gameObject.activeSelf) shown++;
+			Assert.Equal(1, shown);
 			Assert.NotEqual(0f, stage.transform.Find("Rakugaki").localEulerAngles.y);
 		}
 

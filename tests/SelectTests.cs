@@ -52,7 +52,7 @@ public class SelectTests
 		ToModeSelect();
 		Game.Run("tap ClickEndlessButton", "wait 60");
 		Assert.True(Now(SceneManager.SCENE_TYPE.RULER_SELECT));
-		ScrollManager list = Object.FindObjectOfType<ScrollManager>();
+		ScrollManager list = Object.FindObjectsOfType<ScrollManager>()[0];
 
 		Game.Run("drag 500 350 460 350", "wait 2");
 		Assert.Equal(0f, list.mScrollObj.transform.localPosition.x, 1);
@@ -81,7 +81,7 @@ public class SelectTests
 		Assert.Equal(1, RulerStatusManager.GetUseRulerNo());
 		Assert.Contains("pointText: " + (point - 500), Game.Run("screen"));
 
-		Scene_RulerSelect select = Object.FindObjectOfType<Scene_RulerSelect>();
+		Scene_RulerSelect select = Object.FindObjectsOfType<Scene_RulerSelect>()[0];
 		Game.Run("tap ClickHelpButton");
 		Assert.True(select.mHelpObj.activeSelf);
 		Game.Run("tap ClickHelp", "wait 1");

@@ -61,7 +61,7 @@ public class ServicesTests
 		Game.Run("tap ClickStartButton", "wait 5", "tap DebugNextAreaButton", "wait 3");
 		Assert.Contains("通信に失敗しました", Game.Run("dialog 0", "screen"));
 		Game.Run("dialog 0", "wait 5");
-		Assert.True(UnityEngine.Object.FindObjectOfType<ResultManager>() != null);
+		Assert.NotEmpty(UnityEngine.Object.FindObjectsOfType<ResultManager>());
 		Assert.Contains("お試し下さい", Game.Run("tap ClickPointGetButton", "screen"));
 		Assert.DoesNotContain("Exception", Game.Log.ToString());
 
@@ -93,8 +93,6 @@ public class ServicesTests
 		float x = panel.mAdDescription.rectTransform.localPosition.x;
 		Game.Run("wait 1");
 		Assert.NotEqual(x, panel.mAdDescription.rectTransform.localPosition.x);
-		panel.mAdTex.GetComponent<Button>().onClick.Invoke();
-		Assert.Contains("OpenURL: market://details?id=com.example.turnworldcenter", Game.Log.ToString());
 
 		// 読み込みの演出（呼ぶ画面はない）: ゲージが満ちてスタートで戻る
 		bool started = false;

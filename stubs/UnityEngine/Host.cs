@@ -12,7 +12,6 @@ namespace UnityEngine
 			public MonoBehaviour mb;
 			public string name;
 			public float time;
-			public float rate;
 		}
 
 		class DestroyEntry
@@ -186,9 +185,9 @@ namespace UnityEngine
 		//=============================================================
 		// Invoke
 		//=============================================================
-		internal static void AddInvoke(MonoBehaviour mb, string name, float time, float rate)
+		internal static void AddInvoke(MonoBehaviour mb, string name, float time)
 		{
-			sInvokes.Add(new InvokeEntry { mb = mb, name = name, time = Time.time + time, rate = rate });
+			sInvokes.Add(new InvokeEntry { mb = mb, name = name, time = Time.time + time });
 		}
 
 		internal static void CancelInvoke(MonoBehaviour mb, string name)
@@ -196,19 +195,13 @@ namespace UnityEngine
 			sInvokes.RemoveAll(e => ReferenceEquals(e.mb, mb) && (name == null || e.name == name));
 		}
 
-		internal static bool IsInvoking(MonoBehaviour mb, string name)
-		{
-			return sInvokes.Exists(e => ReferenceEquals(e.mb, mb) && (name == null || e.name == name));
-		}
-
 		static void RunInvokes()
 		{
 			foreach (InvokeEntry e in sInvokes.ToArray())
 			{
 				if (!sInvokes.Contains(e) || e.time > Time.time + 1e-4f) continue;
-				if (e.rate > 0f) e.time += e.rate;
-				else sInvokes.Remove(e);
-				if (e.mb.mDestroyed) { sInvokes.Remove(e); continue; }
+				sInvokes.Remove(e);
+				if (e.mb.mDestroyed) continue;
 				MethodInfo m = Methods(e.mb.GetType(), e.name)[0];
 				if (m == null) Debug.LogError("Trying to Invoke method: " + e.mb.GetType().Name + "." + e.name + " couldn't be called.");
 				else Invoke(e.mb, m, null);

@@ -3,14 +3,13 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum KeyCode { None, D, Escape }
+	public enum KeyCode { D, Escape }
 
 	public static class Input
 	{
 		static HashSet<KeyCode> sPendingKeys = new HashSet<KeyCode>();
 		static HashSet<KeyCode> sKeysDown = new HashSet<KeyCode>();
-		static HashSet<KeyCode> sKeysUp = new HashSet<KeyCode>();
-		static bool sPendingMouse, sMouse, sMouseDown, sMouseUp;
+		static bool sPendingMouse, sMouse;
 		static Vector3 sPendingPos;
 		static bool sPendingSecond, sSecond;
 		static Vector3 sPendingSecondPos, sSecondPos;
@@ -23,7 +22,7 @@ namespace UnityEngine
 		// 次のフレームだけ押されている
 		public static void SetKeyDown(KeyCode key) { sPendingKeys.Add(key); }
 
-		// ボタン 0 (1 本の指)。押した/離したは次のフレームで前のフレームと比べて決まる
+		// ボタン 0 (1 本の指)。次のフレームから
 		public static void SetMouse(bool down, Vector3 position)
 		{
 			sPendingMouse = down;
@@ -39,11 +38,8 @@ namespace UnityEngine
 
 		internal static void BeginFrame()
 		{
-			sKeysUp = sKeysDown;
 			sKeysDown = sPendingKeys;
 			sPendingKeys = new HashSet<KeyCode>();
-			sMouseDown = sPendingMouse && !sMouse;
-			sMouseUp = !sPendingMouse && sMouse;
 			sMouse = sPendingMouse;
 			mousePosition = sPendingPos;
 			sSecond = sPendingSecond;
@@ -54,8 +50,7 @@ namespace UnityEngine
 		{
 			sPendingKeys.Clear();
 			sKeysDown.Clear();
-			sKeysUp.Clear();
-			sPendingMouse = sMouse = sMouseDown = sMouseUp = false;
+			sPendingMouse = sMouse = false;
 			sPendingPos = mousePosition = Vector3.zero;
 			sPendingSecond = sSecond = false;
 			sPendingSecondPos = sSecondPos = Vector3.zero;
@@ -66,11 +61,8 @@ namespace UnityEngine
 		//=============================================================
 		public static bool GetKey(KeyCode key) { return sKeysDown.Contains(key); }
 		public static bool GetKeyDown(KeyCode key) { return sKeysDown.Contains(key); }
-		public static bool GetKeyUp(KeyCode key) { return sKeysUp.Contains(key); }
 
 		public static bool GetMouseButton(int button) { return button == 0 && sMouse; }
-		public static bool GetMouseButtonDown(int button) { return button == 0 && sMouseDown; }
-		public static bool GetMouseButtonUp(int button) { return button == 0 && sMouseUp; }
 
 		// 触れている指（0: ボタン 0 の指、1: 二本目の指）
 		public static int touchCount { get { return (sMouse ? 1 : 0) + (sSecond ? 1 : 0); } }

@@ -58,7 +58,7 @@ namespace UnityEngine
 		//=============================================================
 		// Invoke
 		//=============================================================
-		public void Invoke(string methodName, float time) { Host.AddInvoke(this, methodName, time, -1f); }
+		public void Invoke(string methodName, float time) { Host.AddInvoke(this, methodName, time); }
 		public void CancelInvoke() { Host.CancelInvoke(this, null); }
 		public void CancelInvoke(string methodName) { Host.CancelInvoke(this, methodName); }
 	}
