@@ -21,9 +21,7 @@ namespace UnityEngine
 		public float pitch = 1f;
 		public bool loop;
 		bool mPlaying;
-		bool mPaused;
 		float mStart;			// 再生位置 0 にあたる時刻
-		float mPausedAt;		// 一時停止した位置（秒）
 		float mOneShotEnd = -1f;
 
 		// 再生位置（秒）
@@ -32,10 +30,10 @@ namespace UnityEngine
 			get
 			{
 				if (!mPlaying) return 0f;
-				float t = mPaused ? mPausedAt : Mathf.Max(0f, (Time.time - mStart) * pitch);
+				float t = Mathf.Max(0f, (Time.time - mStart) * pitch);
 				return (loop && clip != null && clip.length > 0f) ? t % clip.length : t;
 			}
-			set { mStart = Time.time - value / (pitch != 0f ? pitch : 1f); mPausedAt = value; }
+			set { mStart = Time.time - value / (pitch != 0f ? pitch : 1f); }
 		}
 
 		public bool isPlaying
@@ -43,19 +41,18 @@ namespace UnityEngine
 			get
 			{
 				if (Time.time < mOneShotEnd) return true;
-				if (!mPlaying || mPaused) return false;
+				if (!mPlaying) return false;
 				return loop || (clip != null && (Time.time - mStart) * pitch < clip.length);
 			}
 		}
 
 		public void Play()
 		{
-			if (mPaused) { mPaused = false; time = mPausedAt; }
-			else mStart = Time.time;
+			mStart = Time.time;
 			mPlaying = true;
 		}
-		public void PlayDelayed(float delay) { mPlaying = true; mPaused = false; mStart = Time.time + delay; }
-		public void Stop() { mPlaying = false; mPaused = false; mOneShotEnd = -1f; }
+		public void PlayDelayed(float delay) { mPlaying = true; mStart = Time.time + delay; }
+		public void Stop() { mPlaying = false; mOneShotEnd = -1f; }
 
 		public void PlayOneShot(AudioClip shot) { PlayOneShot(shot, 1f); }
 		public void PlayOneShot(AudioClip shot, float volumeScale)
