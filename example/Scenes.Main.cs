@@ -93,6 +93,8 @@ namespace RulerFlick
 			Wire.Set( menu, "sceneMain", main );
 			menu.mChallengeStageManager = stageManager;
 			Wire.Fill( menu );
+			Wire.Child<TextMesh>( menu, "PauseMenuText" ).text = "ポーズ";
+			Wire.Child<TextMesh>( menu.mHelpObject, "HelpPage" ).text = "ヘルプ";
 			menu.mHelpObject.SetActive( false );
 			main.mMenuObject = Hidden( menu );
 
