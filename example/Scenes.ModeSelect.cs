@@ -51,6 +51,7 @@ namespace RulerFlick
 			ScrollManager scroll = Wire.Child<ScrollManager>( root, "RulerScroll" );
 			scroll.transform.localPosition = new Vector3( 375f, 400f, 0f );
 			scroll.mScrollObj = Wire.Child( scroll, "RulerList" );
+			scroll.mScrollObj.transform.localPosition = new Vector3( 0f, -20f, 0f );	// 一覧は枠の少し下から
 			int pageNum = ( RULER_NUM + RULER_PAGE_FRAME - 1 ) / RULER_PAGE_FRAME;
 			scroll.mEndAnchor = Wire.Child( scroll, "EndAnchor" );
 			scroll.mEndAnchor.transform.localPosition = new Vector3( -RULER_PAGE_WIDTH * ( pageNum - 1 ), 0f, 0f );

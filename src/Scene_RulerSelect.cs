@@ -125,7 +125,7 @@ public class Scene_RulerSelect : StateBaseClass
 		//Point表示を最新に
 		UpdatePointNum ();
 
-		if (!SingletonCustom<PointGetManager>.Instance.IsOpenDialog ()) {
+		if (!SingletonCustom<PointGetManager>.Instance.IsOpenDialog () && !mHelpObj.activeSelf) {
 			for (int i = 0; i < mScrollManager.Length; i++) {
 				mScrollManager [i].SetDisableFlg (false);
 			}
@@ -236,6 +236,7 @@ public class Scene_RulerSelect : StateBaseClass
 		public void OnDisable ()
 		{
 			mHelpObj.SetActive (false);
+			mHelpObj.transform.SetLocalScale (0f, 0f);
 			mHelpBack.SetActive (false);
 			for (int i = 0; i < mScrollManager.Length; i++) {
 				mScrollManager [i].SetDisableFlg (false);

@@ -105,7 +105,7 @@ public class SelectRulerManager : MonoBehaviour
 		}
 
 		//タッチされた場合
-		if (mTouchFlg == true) {
+		if (mTouchFlg == true && mSceneEraserSelect.GetSelectEraserObject () != null) {
 			//X軸Y軸のみ回転に設定
 			CalcManager.mCalcVector3.x = SingletonCustom<TouchManager>.Instance.GetMouseDeltaPos ().y;
 			CalcManager.mCalcVector3.y = -SingletonCustom<TouchManager>.Instance.GetMouseDeltaPos ().x;

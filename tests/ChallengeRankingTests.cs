@@ -232,6 +232,7 @@ public class ChallengeRankingTests
 	{
 		Start();
 		Player("ChallengeRanking", "ゆい", "1days", "00:00.01", "2024/05");
+		Player("ChallengeRanking", "はな", "1days", "00:00.01", "2024/04");	// 先月の同じ日は数えない
 		ToChallenge();
 		Clear();
 		Game.Run("wait 4", "tap ClickTitleButton", "wait 3");
@@ -288,6 +289,14 @@ public class ChallengeRankingTests
 		Assert.Contains(RANK_RETRY, Run("dialog 0", "wait 1", "screen"));
 		NCMBServer.Fail = false;
 		Game.Run("dialog 1", "wait 1");
+		Unlocked();
+
+		// 答えを待たない呼び出し（コールバックなし）も、終われば鍵を残さない
+		NiftyNetwork.Instance.CallServer();
+		Game.Run("wait 1");
+		Unlocked();
+		NiftyNetwork.Instance.CallRetryTime();
+		Game.Run("wait 1");
 		Unlocked();
 		Game.Run("tap ClickTitleButton", "wait 3");
 		Assert.True(In(SceneManager.SCENE_TYPE.TITLE));

@@ -94,6 +94,7 @@ public class MainGameTests
 	{
 		ToMain("ClickEasyButton");
 		AwaitTurn();
+		Assert.Contains("voice_0_START", Game.Run("wait 1", "screen"));
 		Ruler.rigidbody.drag = Ruler.rigidbody.angularDrag = 0f;	// 摩擦のない机：弾いた速さがそのまま残る
 
 		// 触らずにいると手のヘルプ
@@ -320,13 +321,17 @@ public class MainGameTests
 		Vector3 eraser0 = at("Eraser_0"), eraser1 = at("Eraser_1");
 		Assert.Equal(12f, at("Tank_0").z);
 
-		// 氷の机で一気に最後の机まで
+		// 氷の机で、制限時間（5 秒）で消しゴムバトルの机に止まると、弾き合いが始まる
 		Ruler.rigidbody.drag = 0f;
-		Game.Run("drag 320 500 320 300", "wait 2");
+		Game.Run("drag 320 500 320 380", "wait 9");
 		Assert.True(at("Tank_0").z < 12f);
 		Assert.NotEqual(rotator, turn("Rotator"));
 		Assert.NotEqual(bar, turn("RotBar"));
 		Assert.True(at("Eraser_0") != eraser0 || at("Eraser_1") != eraser1);
+
+		// 一気に最後の机まで
+		AwaitTurn();
+		Game.Run("drag 320 500 320 300", "wait 2");
 
 		Vector3 push = at("PushObject"), fall = at("FallObject");
 		Game.Run("contact ObjectAction TargetPack", "contact ObjectFall TargetPack", "wait 3");
@@ -350,6 +355,13 @@ public class MainGameTests
 			blinked = Shown("eyeClose");
 		}
 		Assert.True(blinked);
+
+		// ポイントのカットインは続けて出しても、それぞれ消える
+		SingletonCustom<CutInManager>.Instance.ShowCutIn();
+		Game.Run("wait 0.5");
+		SingletonCustom<CutInManager>.Instance.ShowCutIn();
+		Game.Run("wait 4");
+		Assert.Empty(UnityEngine.Object.FindObjectsOfType<PointAddDialog>());
 		Assert.DoesNotContain("Exception", Game.Log.ToString());
 	}
 }

@@ -32,7 +32,7 @@ public class TitleTests
 	{
 		Game.Start();
 		Assert.Contains("オープニング 3/3", Game.Run("screen"));
-		Game.Run("tap ClickSkipButton", "wait 1");
+		Game.Run("tap ClickSkipButton", "tap ClickSkipButton", "wait 1");
 		Assert.DoesNotContain("オープニング", Game.Run("screen"));
 
 		Game.Run("tap ClickOpeningButton", "wait 1");

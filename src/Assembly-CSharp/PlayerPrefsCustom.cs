@@ -158,10 +158,10 @@ public static class PlayerPrefsCustom {
         var lStr = new System.Text.StringBuilder();
         //要素を"|"区切りでStringBuilderに詰める
         for(int index = 0; index < floatArray.Length - 1; index++) {
-            lStr.Append(floatArray[index]).Append("|");
+            lStr.Append(floatArray[index].ToString(System.Globalization.CultureInfo.InvariantCulture)).Append("|");
         }
         //最後の1つは"|"をつけずに追加
-        lStr.Append(floatArray[floatArray.Length - 1]);
+        lStr.Append(floatArray[floatArray.Length - 1].ToString(System.Globalization.CultureInfo.InvariantCulture));
 
         try {
             UnityEngine.PlayerPrefs.SetString(key, lStr.ToString());
@@ -182,7 +182,7 @@ public static class PlayerPrefsCustom {
             string[] lResult = UnityEngine.PlayerPrefs.GetString(key).Split('|');
             float[] FloatArray = new float[lResult.Length];
             for(int index = 0; index < lResult.Length; index++) {
-                FloatArray[index] = System.Convert.ToSingle(lResult[index]);
+                FloatArray[index] = System.Convert.ToSingle(lResult[index], System.Globalization.CultureInfo.InvariantCulture);
             }
             return FloatArray;
         } else {

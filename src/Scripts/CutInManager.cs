@@ -38,7 +38,8 @@ public class CutInManager : SingletonCustom<CutInManager>
 														 iTween.PARAM_LIST.EASE_TYPE, iTween.EaseType.easeInBack,
 														 iTween.PARAM_LIST.DELAY, 1.75f,
 														 "oncomplete", "OnCompleteAnimation",
-														 "oncompletetarget", gameObject
+														 "oncompletetarget", gameObject,
+														 "oncompleteparams", mCutInObj.gameObject
 														) );
 														
 	}
@@ -46,12 +47,12 @@ public class CutInManager : SingletonCustom<CutInManager>
 
 
 	/*-------------------- private関数 ここから --------------------*/
-	private void OnCompleteAnimation()
+	private void OnCompleteAnimation( GameObject _cutInObj )
 	{
 		//  生存してたら
-		if ( mCutInObj.gameObject != null )
+		if ( _cutInObj != null )
 		{
-			Destroy( mCutInObj.gameObject );
+			Destroy( _cutInObj );
 		}
 	}
 	/*-------------------- private関数 ここまで --------------------*/

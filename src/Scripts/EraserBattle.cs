@@ -49,7 +49,7 @@ public class EraserBattle : MonoBehaviour {
 		if (isDrop) return;
 
 		//	開始位置より前だったら無視する
-		if (0 < rulerDistance)
+		if (SingletonCustom<PlayerManager>.Instance.DistanceRuler(centerObj.transform.position) < rulerDistance)
 		{
 			//　時間カウント
 			timeCnt += Time.deltaTime;

@@ -33,7 +33,8 @@ public class FireworksEffect : StateBaseClass {
 			CalcManager.mCalcVector3.x += Random.Range( -1.5f, 1.5f );
 			
 			//  作る
-			mFireworksEffect = (GameObject)Instantiate( mFireworksEffectPref[Random.Range(0, 3)], CalcManager.mCalcVector3, mFireworksEffectPref[Random.Range(0, 3)].transform.rotation );
+			CalcManager.mCalcInt = Random.Range( 0, mFireworksEffectPref.Length );
+			mFireworksEffect = (GameObject)Instantiate( mFireworksEffectPref[CalcManager.mCalcInt], CalcManager.mCalcVector3, mFireworksEffectPref[CalcManager.mCalcInt].transform.rotation );
 			
 			//  花火のうわさをGEに乗せる
 			mFireworksEffect.transform.parent = transform;

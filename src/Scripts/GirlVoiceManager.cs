@@ -101,7 +101,7 @@ public class GirlVoiceManager :  SingletonCustom<GirlVoiceManager>  {
 		
 		for ( int i=0; i<AUDIO_LIST_NUM; ++i )
 		{
-			tagPlayLists[i] = new tagPlayList();
+			tagPlayLists[i] = new tagPlayList( 0 );
 		}
 	}
 	
@@ -114,7 +114,8 @@ public class GirlVoiceManager :  SingletonCustom<GirlVoiceManager>  {
 			tagPlayLists[i].waitTime -= Time.deltaTime;
 			
 			//	だめならループ処理するわよ
-			if ( tagPlayLists[i].waitTime <= 0.0f )
+			//	鳴らす音の無い枠は何もしない
+			if ( tagPlayLists[i].waitTime <= 0.0f && tagPlayLists[i].voiceIndex != VOICE_INDEX.MAX_NUM )
 			{
 				if ( tagPlayLists[i].active )
 				{
@@ -155,15 +156,15 @@ public class GirlVoiceManager :  SingletonCustom<GirlVoiceManager>  {
 		if (( (int)_voiceIndex < 10 )&&( (int)_girlMode < voiceList.Length )&&( (int)_girlMode >= 0 ))
 		{
 			//	つよさ
-			voiceList[(int)_girlMode].voiceSource[(int)(_voiceIndex)].time   = _setTime;
 			voiceList[(int)_girlMode].voiceSource[(int)(_voiceIndex)].volume = _volume;
 			voiceList[(int)_girlMode].voiceSource[(int)(_voiceIndex)].pitch  = _pitch;
 			
-			//	再生
-			voiceList[(int)_girlMode].voiceSource[(int)(_voiceIndex)].PlayOneShot( voiceList[(int)_girlMode].voiceSource[(int)(_voiceIndex)].clip );
-			
 			//	ループするかどうか
 			voiceList[(int)_girlMode].voiceSource[(int)(_voiceIndex)].loop   = _loop;
+			
+			//	再生（開始時間は再生してから）
+			voiceList[(int)_girlMode].voiceSource[(int)(_voiceIndex)].Play();
+			voiceList[(int)_girlMode].voiceSource[(int)(_voiceIndex)].time   = _setTime;
 		}
 		else
 		{

@@ -32,7 +32,7 @@ public class ChallengeEraserBattle : MonoBehaviour {
 
 		//------------
 		//吹かせる処理
-		if(0 < rulerDistance){
+		if(SingletonCustom<PlayerManager>.Instance.DistanceRuler(centerObj.transform.position) < rulerDistance){
 			timeCnt += Time.deltaTime;
 			if(timeCnt > blowInterval){
 				Vector3 dir = centerObj.transform.position - eraser[nowTurn].transform.position;

@@ -56,7 +56,7 @@ public class ChallengeObjectAction : MonoBehaviour {
 	}
 
 	void OnTriggerEnter(Collider _col){
-		if(_col.transform.parent.tag == "TargetPack"){
+		if(_col.transform.parent != null && _col.transform.parent.tag == "TargetPack"){
 			mIsStart = true;
 			Debug.Log("Action Start : " + base.gameObject.name);
 		}

@@ -1346,6 +1346,7 @@ public class DirectTapPluginAndroid : MonoBehaviour
 			{
 				this.ScreenShotUrlList.Add(list.Call<string>("get", i));
 			}
+			list.Dispose();
 		}
 		
 		//-----
@@ -1569,13 +1570,14 @@ public class DirectTapPluginAndroid : MonoBehaviour
 	public void DirectTapListenerOnShowNotPossibleOnFinish(string cause) {
 		Debug.Log("DIRECTTAP_UNITY Wrapper called onShowNotPossible in finish context : cause [" + cause + "]");
 		if (onShowNotPossible != null) {
+			int causeCode = DirectTapPluginAndroid.ShowErrorNoApplication;
 			try {
-				onShowNotPossible(Convert.ToInt32(cause));
+				causeCode = Convert.ToInt32(cause);
 			}
 			catch {
 				Debug.Log("DIRECTTAP_UNITY Wrapper sends an incorrect cause [" + cause + "]");
-				onShowNotPossible(DirectTapPluginAndroid.ShowErrorNoApplication);
 			}
+			onShowNotPossible(causeCode);
 		}
 		bool doQuit = true;
 		if (isQuitOnShowNotPossible != null) {
@@ -1593,25 +1595,27 @@ public class DirectTapPluginAndroid : MonoBehaviour
 
 	public void DirectTapListenerOnShowNotPossible(string cause) {
 		if (onShowNotPossible != null) {
+			int causeCode = DirectTapPluginAndroid.ShowErrorNoApplication;
 			try {
-				onShowNotPossible(Convert.ToInt32(cause));
+				causeCode = Convert.ToInt32(cause);
 			}
 			catch {
 				Debug.Log("DIRECTTAP_UNITY Wrapper sends an incorrect cause [" + cause + "]");
-				onShowNotPossible(DirectTapPluginAndroid.ShowErrorNoApplication);
 			}
+			onShowNotPossible(causeCode);
 		}
 	}
 
 	public void DirectTapListenerOnDismiss(string cause) {
 		if (onDismiss != null) {
+			int causeCode = DirectTapPluginAndroid.DismissCloseButton;
 			try {
-				onDismiss(Convert.ToInt32(cause));
+				causeCode = Convert.ToInt32(cause);
 			}
 			catch {
 				Debug.Log("DIRECTTAP_UNITY Wrapper sends an incorrect cause [" + cause + "]");
-				onDismiss(DirectTapPluginAndroid.DismissCloseButton);
 			}
+			onDismiss(causeCode);
 		}
 	}
 
@@ -1621,22 +1625,26 @@ public class DirectTapPluginAndroid : MonoBehaviour
 			int length = arrayList.Call<int>("size");
 			List<DirectTapPluginAndroid.DirectTapAd> result = new List<DirectTapPluginAndroid.DirectTapAd>();
 			for (int i = 0; i < length; i++) {
-				DirectTapAd ad = new DirectTapAd(arrayList.Call<AndroidJavaObject>("get", i));
+				AndroidJavaObject androidDirectTapAd = arrayList.Call<AndroidJavaObject>("get", i);
+				DirectTapAd ad = new DirectTapAd(androidDirectTapAd);
+				androidDirectTapAd.Dispose();
 				result.Add(ad);
 			}
+			arrayList.Dispose();
 			onReceiveAds(result);
 		}
 	}
 
 	public void DirectTapListenerOnFailedToReceiveAds(string cause) {
 		if (onFailedToReceiveAds != null) {
+			int causeCode = DirectTapPluginAndroid.GetErrorNoApplication;
 			try {
-				onFailedToReceiveAds(Convert.ToInt32(cause));
+				causeCode = Convert.ToInt32(cause);
 			}
 			catch {
 				Debug.Log("DIRECTTAP_UNITY Wrapper sends an incorrect cause [" + cause + "]");
-				onFailedToReceiveAds(DirectTapPluginAndroid.GetErrorNoApplication);
 			}
+			onFailedToReceiveAds(causeCode);
 		}
 	}
 }

@@ -22,7 +22,6 @@ namespace UnityEngine
 		public bool loop;
 		bool mPlaying;
 		float mStart;			// 再生位置 0 にあたる時刻
-		float mOneShotEnd = -1f;
 
 		// 再生位置（秒）
 		public float time
@@ -40,7 +39,6 @@ namespace UnityEngine
 		{
 			get
 			{
-				if (Time.time < mOneShotEnd) return true;
 				if (!mPlaying) return false;
 				return loop || (clip != null && (Time.time - mStart) * pitch < clip.length);
 			}
@@ -52,13 +50,6 @@ namespace UnityEngine
 			mPlaying = true;
 		}
 		public void PlayDelayed(float delay) { mPlaying = true; mStart = Time.time + delay; }
-		public void Stop() { mPlaying = false; mOneShotEnd = -1f; }
-
-		public void PlayOneShot(AudioClip shot) { PlayOneShot(shot, 1f); }
-		public void PlayOneShot(AudioClip shot, float volumeScale)
-		{
-			if (shot == null) return;
-			mOneShotEnd = Mathf.Max(mOneShotEnd, Time.time + shot.length / (pitch != 0f ? pitch : 1f));
-		}
+		public void Stop() { mPlaying = false; }
 	}
 }

@@ -66,7 +66,12 @@ namespace UnityEngine
 
 		// 触れている指（0: ボタン 0 の指、1: 二本目の指）
 		public static int touchCount { get { return (sMouse ? 1 : 0) + (sSecond ? 1 : 0); } }
-		public static Touch GetTouch(int index) { return new Touch { position = index == 0 ? mousePosition : sSecondPos }; }
+		public static Touch GetTouch(int index)
+		{
+			// Unity と同じく、触れていない指は読めない
+			if (index < 0 || index >= touchCount) throw new System.ArgumentException("Index out of bounds.");
+			return new Touch { position = index == 0 ? mousePosition : sSecondPos };
+		}
 	}
 
 	public struct Touch

@@ -29,12 +29,16 @@ public class OpeningManager : MonoBehaviour
 
 	private void ClickSkipButton ()
 	{
-		StartFadeIn ();
+		if (!isEnd) {
+			isEnd = true;
+			StartFadeIn ();
+		}
 	}
 
 	private void CloseOpening ()
 	{
 		openingObject.SetActive (false);
+		isStartAnimation = false;
 		isEnd = false;
 		fadeSprite.gameObject.SetActive (false);
 		for (int i = 0; i < openingText.Length; i++) {

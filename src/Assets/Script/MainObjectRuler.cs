@@ -63,10 +63,10 @@ public class MainObjectRuler : StateBaseClass
 		mApperEffect.transform.parent = SingletonCustom<PlayerManager>.Instance.transform;
 		gameObject.rigidbody.velocity = Vector3.zero;
 
-		mPlayerColor[0] = new Color(0.0f, 255.0f, 0.0f);
-		mPlayerColor[1] = new Color(255.0f, 0.0f, 0.0f);
-		mPlayerColor[2] = new Color(0.0f, 33.0f, 255.0f);
-		mPlayerColor[3] = new Color(255.0f, 227.0f, 0.0f);
+		mPlayerColor[0] = new Color(0.0f, 255.0f / 255.0f, 0.0f);
+		mPlayerColor[1] = new Color(255.0f / 255.0f, 0.0f, 0.0f);
+		mPlayerColor[2] = new Color(0.0f, 33.0f / 255.0f, 255.0f / 255.0f);
+		mPlayerColor[3] = new Color(255.0f / 255.0f, 227.0f / 255.0f, 0.0f);
 
 		parts_center_obj = transform.FindChild("Object").gameObject;
 	}
@@ -117,7 +117,7 @@ public class MainObjectRuler : StateBaseClass
 	private void StateApperInit()
 	{
 		rigidbody.constraints = RigidbodyConstraints.FreezePositionX | RigidbodyConstraints.FreezePositionZ;
-		rigidbody.constraints = RigidbodyConstraints.FreezeRotationY;
+		rigidbody.constraints |= RigidbodyConstraints.FreezeRotationY;
 
 		// 消しゴム出現音
 		SingletonCustom<AudioManager>.Instance.SePlay(AudioManager.SE_INDEX.ERASER_APPER);

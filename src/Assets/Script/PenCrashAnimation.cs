@@ -107,8 +107,10 @@ public class PenCrashAnimation : SingletonCustom<PenCrashAnimation> {
 	}
 
 	private IEnumerator DestroyEffectObject( float _waitTime = 0 ) {
+		// 待つ間に次のエフェクトが出ても、この時のエフェクトを消す
+		GameObject effectObj = penEffectObj;
 		yield return new WaitForSeconds( _waitTime );
-		Destroy( penEffectObj );
+		Destroy( effectObj );
 	}
 
 	public void ReturnPenSkill( Vector3 _pos, float _angle, bool _playerTurn ) {

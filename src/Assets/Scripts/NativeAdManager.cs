@@ -104,7 +104,7 @@ public class NativeAdManager : MonoBehaviour
                 //常にゲージの量を更新
                 if (mGauge != null)
                 {
-                    mGauge.fillAmount = Anime.Evaluate(mLoadTime / LOAD_TIME);
+                    mGauge.fillAmount = Anime != null ? Anime.Evaluate(mLoadTime / LOAD_TIME) : mLoadTime / LOAD_TIME;
                 }
             }
         }

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class RulerStatus : MonoBehaviour {
+public class RulerStatus {
 	public float mSpeed;
 	public float mMass;
 	public float mRot;

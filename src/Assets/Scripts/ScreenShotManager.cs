@@ -10,6 +10,7 @@ public class ScreenShotManager : SingletonCustom<ScreenShotManager>
 	public Renderer		mScreenShot;	// スクリーンショットを貼る板
 
 	private string		mTexturePath = string.Empty;
+	private Texture2D	mTexture;		// 板に貼る画像（開くたびに読み直す）
 
 	private void Awake()
 	{
@@ -23,6 +24,10 @@ public class ScreenShotManager : SingletonCustom<ScreenShotManager>
 	{
 		if( _texture == null || _texture.width != Screen.width || _texture.height != Screen.height )
 		{
+			if( _texture != null )
+			{
+				Destroy( _texture );
+			}
 			_texture = new Texture2D( Screen.width, Screen.height, TextureFormat.ARGB32, false );
 		}
 		_texture.ReadPixels( new Rect( 0, 0, Screen.width, Screen.height ), 0, 0 );
@@ -37,7 +42,9 @@ public class ScreenShotManager : SingletonCustom<ScreenShotManager>
 	public string Shot( string _name )
 	{
 		Texture2D texture = null;
-		return Shot( ref texture, _name );
+		string path = Shot( ref texture, _name );
+		Destroy( texture );
+		return path;
 	}
 
 	//---------------------------------
@@ -55,9 +62,12 @@ public class ScreenShotManager : SingletonCustom<ScreenShotManager>
 	{
 		if( _flg )
 		{
-			Texture2D texture = new Texture2D( 2, 2 );
-			texture.LoadImage( File.ReadAllBytes( mTexturePath ) );
-			mScreenShot.material.mainTexture = texture;
+			if( mTexture == null )
+			{
+				mTexture = new Texture2D( 2, 2 );
+			}
+			mTexture.LoadImage( File.ReadAllBytes( mTexturePath ) );
+			mScreenShot.material.mainTexture = mTexture;
 			Debug.Log( "ScreenShot: " + mTexturePath );
 		}
 		mDialog.SetActive( _flg );

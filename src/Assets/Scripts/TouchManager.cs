@@ -28,7 +28,8 @@ public class TouchManager : SingletonCustom<TouchManager>
 			// 一本目はマウスのボタン0、二本目はタッチの二本目
 			bool held = i == 0 ? Input.GetMouseButton( 0 ) : Input.touchCount > 1;
 			bool prevHeld = TouchFlg( i );
-			Vector3 pos = ScreenToWorld( i == 0 ? Input.mousePosition : (Vector3)Input.GetTouch( i ).position );
+			// 離した二本目の指はもう読めないので、最後の位置のまま
+			Vector3 pos = i == 0 ? ScreenToWorld( Input.mousePosition ) : held ? ScreenToWorld( (Vector3)Input.GetTouch( i ).position ) : mTouchPos[(int)TOUCH_TYPE.MAX, i];
 
 			if( i == 0 ){
 				mMouseDeltaPos = ( held && prevHeld ) ? pos - mTouchPos[(int)TOUCH_TYPE.MAX, 0] : Vector3.zero;

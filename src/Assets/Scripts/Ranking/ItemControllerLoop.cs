@@ -27,7 +27,7 @@ public class ItemControllerLoop : UIBehaviour, IInfiniteScrollSetup
 	/// <param name="obj">Object.</param>
 	public void OnUpdateItem(int itemCount, GameObject obj)
 	{
-		if (isSetuped)
+		if (!isSetuped)
 		{
 			return;
 		}

@@ -120,7 +120,7 @@ public class Ranking_ItemManager : UIBehaviour, IInfiniteScrollSetup
 
 		mMyRankNum = value.myRank.num;
 
-		mMyRank.SetData(value.myRank.num, value.myRank.num == -1 ? "未登録" : "あなたの順位", value.myRank.record, rulerSpriteData.GetRulerSprite(value.myRank.rulerNo[mode]), value.myRank.distance, null, null);
+		mMyRank.SetData(value.myRank.num, value.myRank.num == -1 ? "未登録" : "あなたの順位", value.myRank.record, rulerSpriteData.GetRulerSprite(value.myRank.rulerNo[mode]), value.myRank.distance, null, value.myRank.num >= 1 && value.myRank.num <= 3 ? crownSprite[value.myRank.num - 1] : null);
 
         mInfiniteScroll.enabled = true;
 

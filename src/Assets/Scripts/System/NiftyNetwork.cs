@@ -723,6 +723,7 @@ public class NiftyNetwork : SingletonCustom<NiftyNetwork>
 													callbackSendRank(returnSendRank);
 												}
 												accessFlg = false;
+												accessDialog.Hide();
 											} else {
 												// 成功
 												accessFlg = false;
@@ -925,6 +926,7 @@ public class NiftyNetwork : SingletonCustom<NiftyNetwork>
 												callbackSendRank(returnSendRank);
 											}
 											accessFlg = false;
+											accessDialog.Hide();
 										} else {
 											// 成功
 											accessFlg = false;
@@ -1167,7 +1169,7 @@ public class NiftyNetwork : SingletonCustom<NiftyNetwork>
 									NCMBQuery<NCMBObject> queryMyRank = new NCMBQuery<NCMBObject> (CLASS_CHALLENGE_RANKING);
 									queryMyRank.WhereNotEqualTo( days + FIELD_DAYS, DEFAULT_RECORD );
 									queryMyRank.WhereLessThan( days + FIELD_DAYS, myRank.record );
-									queryMyRank.WhereEqualTo (FIELD_MONTH, nowDateMonthString );
+									queryMyRank.WhereEqualTo (FIELD_MONTH, GetMonthString( nowDateTime, today ) );
 
 									// BAN処理
 									if( returnServer.banId != string.Empty )
@@ -1179,6 +1181,8 @@ public class NiftyNetwork : SingletonCustom<NiftyNetwork>
 										if (e4 != null) {
 											//検索失敗時の処理
 											//失敗
+											accessFlg = false;
+											accessDialog.Hide();
 											if (callbackGetRank != null)
 											{
 												returnGetRank.success = false;
@@ -1204,7 +1208,6 @@ public class NiftyNetwork : SingletonCustom<NiftyNetwork>
 
 										}
 									});
-									accessFlg = false;
 								}
 								else
 								{
@@ -1487,6 +1490,8 @@ public class NiftyNetwork : SingletonCustom<NiftyNetwork>
 										if (e4 != null) {
 											//検索失敗時の処理
 											//失敗
+											accessFlg = false;
+											accessDialog.Hide();
 											if (callbackGetRank != null)
 											{
 												returnGetRank.success = false;
@@ -1519,7 +1524,6 @@ public class NiftyNetwork : SingletonCustom<NiftyNetwork>
 
 										}
 									});
-									accessFlg = false;
 								}
 								else
 								{
@@ -1602,6 +1606,11 @@ public class NiftyNetwork : SingletonCustom<NiftyNetwork>
 						// 時計の開始
 						StartClock( nowDateTime );
 
+						accessFlg = false;
+						if (autoHide)
+						{
+							accessDialog.Hide();
+						}
 						if( callbackTime != null )
 						{
 							returnTime.success = true;
@@ -1612,11 +1621,6 @@ public class NiftyNetwork : SingletonCustom<NiftyNetwork>
 							else
 							{
 								returnTime.switchStage = true;
-							}
-							accessFlg = false;
-							if (autoHide)
-							{
-								accessDialog.Hide();
 							}
 							callbackTime(returnTime);
 						}
@@ -1672,6 +1676,16 @@ public class NiftyNetwork : SingletonCustom<NiftyNetwork>
 							accessDialog.Hide();
 						}
 
+						// 現時点の日時取得
+						nowDateTime = objectList[0].UpdateDate.Value.AddHours( 9 );
+						if( debugTimeFlg )
+						{
+							nowDateTime = nowDateTime.Add( debugTime );
+						}
+						yesterdayDateTimeString = GetDateString( nowDateTime, false );
+						// 時計の開始
+						StartClock( nowDateTime );
+
 						// サーバーメッセージ用処理
 						if( callbackServer != null )
 						{
@@ -1693,16 +1707,6 @@ public class NiftyNetwork : SingletonCustom<NiftyNetwork>
 							returnServer.yesterdayRankNum = -1;
 							returnServer.banId = System.Convert.ToString( objectList[0][NiftyNetwork.BAN_ID] );
 
-							// 現時点の日時取得
-							nowDateTime = objectList[0].UpdateDate.Value.AddHours( 9 );
-							if( debugTimeFlg )
-							{
-								nowDateTime = nowDateTime.Add( debugTime );
-							}
-							yesterdayDateTimeString = GetDateString( nowDateTime, false );
-							// 時計の開始
-							StartClock( nowDateTime );
-
 							// 昨日ならランキングの報酬を取得しているかチェック
 							if( CheckRegisteredChallengeYesterday( nowDateTime ) == false || GetRewardFlg( yesterdayDateTimeString ) == false )
 							{
@@ -1720,6 +1724,7 @@ public class NiftyNetwork : SingletonCustom<NiftyNetwork>
 						NCMBQuery<NCMBObject> queryRank = new NCMBQuery<NCMBObject>( CLASS_CHALLENGE_RANKING );
 						queryRank.WhereNotEqualTo( day + FIELD_DAYS, DEFAULT_RECORD );
 						queryRank.WhereLessThan( day + FIELD_DAYS, myRank.record );
+						queryRank.WhereEqualTo( FIELD_MONTH, GetMonthString( nowDateTime, false ) );
 						queryRank.CountAsync ((int count ,NCMBException e4) => {
 							if (e4 != null) {
 								//検索失敗時の処理
@@ -1730,6 +1735,7 @@ public class NiftyNetwork : SingletonCustom<NiftyNetwork>
 									callbackServer(returnServer);
 								}
 								accessFlg = false;
+								accessDialog.Hide();
 							} else {
 								if (autoHide)
 								{

@@ -459,10 +459,11 @@ public class ResultManager : StateBaseClass
             }
             else if ((this.sceneMain.IsNewRecord() && GameSaveData.GetPlayMode() == GameSaveData.PlayMode.EASY) || (this.sceneMain.IsNewRecord() && GameSaveData.GetPlayMode() == GameSaveData.PlayMode.NORMAL) || (this.sceneMain.IsNewRecord() && GameSaveData.GetPlayMode() == GameSaveData.PlayMode.HARD) || (this.sceneMain.IsNewRecord() && GameSaveData.GetPlayMode() == GameSaveData.PlayMode.VERY_HARD) || PlayerPrefs.GetInt(PREF_FIRST_NEW_RECORD + girlType, 1) == 0)
             {
+                this.wordText.text = this.newRecordWords[girlType][0];
+
                     // 新記録タイムを出した時ボイス
                 if (PlayerPrefs.GetInt(PREF_RANKING_FROM_RESULT, 0) == 0)
                 {
-                    this.wordText.text = this.newRecordWords[girlType][0];
                     SingletonCustom<GirlVoiceManager>.Instance.Play(GameSaveData.GetPlayMode(), GirlVoiceManager.VOICE_INDEX.NEW_RECORD);
 
                     Invoke("PlayBigNewRecord", 3.0f);

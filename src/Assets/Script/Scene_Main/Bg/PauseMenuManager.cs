@@ -15,6 +15,7 @@ public class PauseMenuManager : StateBaseClass {
 	public override void Resume() {
 		if( !AudioManager.Instance.GetSeFlg() ) {
 			if( Define.IsEnglishLanguage() ) {
+				mSoundButton.TextureName = "btn_sound_off_english";
 			}
 			else {
 				mSoundButton.TextureName = "btn_sound_off";
@@ -24,6 +25,9 @@ public class PauseMenuManager : StateBaseClass {
 		else {
 			if( !Define.IsEnglishLanguage() ) {
 				mSoundButton.TextureName = "btn_sound_on";
+			}
+			else {
+				mSoundButton.TextureName = "btn_sound_on_english";
 			}
 		}
 		AudioManager.Instance.SePlay( AudioManager.SE_INDEX.BUTTON_OK01 );
@@ -125,8 +129,13 @@ public class PauseMenuManager : StateBaseClass {
 	}
 
 	public void ClickCloseHelp() {
-		iTween.ScaleTo( mHelpObject.gameObject, iTween.Hash( iTween.PARAM_LIST.X, 0f, iTween.PARAM_LIST.Y, 0f, iTween.PARAM_LIST.TIME, 0.5f, iTween.PARAM_LIST.EASE_TYPE, iTween.EaseType.easeInBack ) );
+		iTween.ScaleTo( mHelpObject.gameObject, iTween.Hash( iTween.PARAM_LIST.X, 0f, iTween.PARAM_LIST.Y, 0f, iTween.PARAM_LIST.TIME, 0.5f, iTween.PARAM_LIST.EASE_TYPE, iTween.EaseType.easeInBack, iTween.PARAM_LIST.CALL_END_METHOD, "OnCompleteCloseHelp", "oncompletetarget", gameObject ) );
+	}
+
+	// 閉じ終えたら隠し、次に開く時のために大きさを戻す
+	private void OnCompleteCloseHelp() {
 		mHelpObject.SetActive( false );
+		mHelpObject.transform.SetLocalScale( 1f, 1f );
 	}
 
 	private bool IsButtonActive() {

@@ -57,7 +57,7 @@ public class ObjectFall : MonoBehaviour {
 	
 	// 当りはじめ
 	void OnTriggerEnter( Collider _col ) {
-		if( _col.transform.parent.tag == "TargetPack" ) {
+		if( _col.transform.parent != null && _col.transform.parent.tag == "TargetPack" ) {
 			mIsStart = true;
 			
 			Debug.Log( "Action Start : " + this.gameObject.name );

@@ -545,7 +545,12 @@ public class ScrollManager : StateBaseClass
 
         for (i = 0; i < mAutoScrollAnchor.Length; i++ )
         {
-            if ( mAutoScrollAnchor[i] == mAutoScrollAnchorBuf[shortObj] )
+            // バッファと同じく初期位置を足し、スクロールしない軸を揃えて比べる
+            SingletonCustom<TouchManager>.Instance.mCalcVector3 = mAutoScrollAnchor[i] + mDefPos;
+            if (mScrollTypeVertical == SCROLL_TYPE.NONE) SingletonCustom<TouchManager>.Instance.mCalcVector3.y = mAutoScrollAnchorBuf[shortObj].y;
+            if (mScrollTypeHorizon == SCROLL_TYPE.NONE) SingletonCustom<TouchManager>.Instance.mCalcVector3.x = mAutoScrollAnchorBuf[shortObj].x;
+            if (mScrollTypeDepth == SCROLL_TYPE.NONE) SingletonCustom<TouchManager>.Instance.mCalcVector3.z = mAutoScrollAnchorBuf[shortObj].z;
+            if ( SingletonCustom<TouchManager>.Instance.mCalcVector3 == mAutoScrollAnchorBuf[shortObj] )
             {
                 mNowAnchorNo = i;
             }
@@ -561,7 +566,7 @@ public class ScrollManager : StateBaseClass
     }
     public void ForcingMove(int _anchorNo)
     {
-        mAutoScrollPos = (mAutoScrollAnchor[_anchorNo] );
+        mAutoScrollPos = (mAutoScrollAnchor[_anchorNo] + mDefPos );
         mNowAnchorNo = _anchorNo;
         SetState(StateAutoScroll);
     }

@@ -800,13 +800,13 @@ public class Scene_Title : StateBaseClass
 					PlayerPrefs.SetString( "PREF_PUCK_OPEN" + i, EncDec.EncryptString( 0.ToString(), GameSaveData.pass ) );
 				}
 				GameSaveData.SaveEndlessClearData( 0 );
+
+				for( i = 0 ; i < 4 ; i++ )
+				{
+					PlayerPrefs.SetString( "PREF_PUCK_OPEN" + i, EncDec.EncryptString( 0.ToString(), GameSaveData.pass ) );
+				}
 			}
 		});
-
-		for( int i = 0 ; i < 4 ; i++ )
-		{
-			PlayerPrefs.SetString( "PREF_PUCK_OPEN" + i, EncDec.EncryptString( 0.ToString(), GameSaveData.pass ) );
-		}
 		
 	}
 	

@@ -32,6 +32,9 @@ public class RakugakiScript : MonoBehaviour
 	private bool isRockSprite = true;
 	void Start()
 	{
+		if (isRockRotate) {
+			return;
+		}
 		var angle = Random.Range(-ROTATE_RAN, ROTATE_RAN);
 		 transform.rotation =  Quaternion.Euler (transform.eulerAngles + new Vector3(0f, angle, 0f));
 	}

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class MessageInformation : MonoBehaviour 
+public class MessageInformation
 {
     public PhoneMessageManager.MessageType messageType;
 	

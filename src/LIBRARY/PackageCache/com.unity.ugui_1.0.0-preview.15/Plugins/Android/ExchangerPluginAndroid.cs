@@ -145,15 +145,16 @@ public class ExchangerPluginAndroid : MonoBehaviour
         Debug.Log("EXCHANGER_UNITY Wrapper called onShowNotPossible : cause [" + cause + "]");
         if (onShowNotPossible != null)
         {
+            int causeCode = ShowErrorNoApplication;
             try
             {
-                onShowNotPossible(Convert.ToInt32(cause));
+                causeCode = Convert.ToInt32(cause);
             }
             catch
             {
                 Debug.Log("EXCHANGER_UNITY Wrapper sends an incorrect cause [" + cause + "]");
-                onShowNotPossible(ShowErrorNoApplication);
             }
+            onShowNotPossible(causeCode);
         }
     }
 
@@ -163,15 +164,16 @@ public class ExchangerPluginAndroid : MonoBehaviour
         Debug.Log("EXCHANGER_UNITY Wrapper called onShowNotPossible in finish context : cause [" + cause + "]");
         if (onShowNotPossible != null)
         {
+            int causeCode = ShowErrorNoApplication;
             try
             {
-                onShowNotPossible(Convert.ToInt32(cause));
+                causeCode = Convert.ToInt32(cause);
             }
             catch
             {
                 Debug.Log("EXCHANGER_UNITY Wrapper sends an incorrect cause [" + cause + "]");
-                onShowNotPossible(ShowErrorNoApplication);
             }
+            onShowNotPossible(causeCode);
         }
 
         bool quitOnShowNotPossible = true;
@@ -199,16 +201,16 @@ public class ExchangerPluginAndroid : MonoBehaviour
         Debug.Log("EXCHANGER_UNITY Wrapper called onDismiss : cause [" + cause + "]");
         if (onDismiss != null)
         {
-
+            int causeCode = DismissCloseButton;
             try
             {
-                onDismiss(Convert.ToInt32(cause));
+                causeCode = Convert.ToInt32(cause);
             }
             catch
             {
                 Debug.Log("EXCHANGER_UNITY Wrapper sends an incorrect cause [" + cause + "]");
-                onDismiss(DismissCloseButton);
             }
+            onDismiss(causeCode);
         }
     }
 
