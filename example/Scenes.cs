@@ -94,7 +94,7 @@ namespace RulerFlick
 
 			Component side = Part( g, "DeskSide", _challenge ? typeof(ChallengeDeskSide) : typeof(RulerDeskSide), 0f, STAGE_LENGTH * 0.5f );
 			Wire.Set( side, "sideObjectPref", new GameObject[] { Hidden( Wire.Child( side, "SideObject_0" ).transform ).gameObject, Hidden( Wire.Child( side, "SideObject_1" ).transform ).gameObject } );
-			Part( g, "Rakugaki", typeof(ChallengeRakugaki), 1f, 3f );
+			Wire.Set( Part( g, "Rakugaki", typeof(ChallengeRakugaki), 1f, 3f ), "isRockRotate", _goal );	// ゴールの机の落書きは角度を固定
 
 			switch( _gimmick ){
 			case 1:		// 戦車：定規が近づくと向かってくる

@@ -344,7 +344,9 @@ public class MainGameTests
 			int shown = 0;
 			foreach (Transform t in side) if (t.gameObject.activeSelf) shown++;
 			Assert.Equal(1, shown);
-			Assert.NotEqual(0f, stage.transform.Find("Rakugaki").localEulerAngles.y);
+			float angle = stage.transform.Find("Rakugaki").localEulerAngles.y;
+			if (stage.transform.Find("Goal") != null) Assert.Equal(0f, angle);	// 角度を固定した落書き
+			else Assert.NotEqual(0f, angle);
 		}
 
 		Assert.NotEmpty(UnityEngine.Object.FindObjectsOfType<FireworksExploEffect>());

@@ -18,6 +18,9 @@ public class ChallengeRakugaki : MonoBehaviour {
 	private const float ROTATE_RAN = 10;
 
 	void Start () {
+		if(isRockRotate){
+			return;
+		}
 		float rot = Random.Range(-10,ROTATE_RAN);
 		transform.rotation = Quaternion.Euler(transform.eulerAngles + new Vector3(0,rot,0));
 	}
