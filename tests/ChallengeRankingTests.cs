@@ -123,7 +123,13 @@ public class ChallengeRankingTests
 	}
 
 	// 弾いてゴールの机に止まり、リザルトまで（その間の出力を返す）
-	static string Clear() => Run("drag 320 500 320 300", "contact Ruler_0(Clone) StageGoal", "wait 4");
+	// タイムは実時間の時計で計るので、弾いてからゴールまで少し待つ（どのタイムも 00:00.01 より遅い）
+	static string Clear()
+	{
+		string log = Run("drag 320 500 320 300");
+		System.Threading.Thread.Sleep(30);
+		return log + Run("contact Ruler_0(Clone) StageGoal", "wait 4");
+	}
 	static string NowTime => Boot.ActiveScene().GetComponent<Scene_Main>().GetNowTime();
 	const string SENT = "ランクを送信しました";
 
@@ -165,7 +171,6 @@ public class ChallengeRankingTests
 		Assert.Equal(time = NowTime, Rows("ChallengeRanking").Single()["1days"]);
 		PlayerPrefs.SetString(BEST, "00:00.01");
 		Game.Run("tap ClickRetryButton", "wait 30");
-		System.Threading.Thread.Sleep(30);
 		Assert.DoesNotContain(SENT, Clear());
 		Assert.Equal(time, Rows("ChallengeRanking").Single()["1days"]);
 	}
