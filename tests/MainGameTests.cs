@@ -351,7 +351,7 @@ public class MainGameTests
 
 		Assert.NotEmpty(UnityEngine.Object.FindObjectsOfType<FireworksExploEffect>());
 		bool blinked = false;
-		for (int i = 0; i < 100 && !blinked; i++)
+		for (int i = 0; i < 400 && !blinked; i++)	// 3 秒ごとに 7 割の見込みで目パチ
 		{
 			Game.Run("wait 0.1");
 			blinked = Shown("eyeClose");
