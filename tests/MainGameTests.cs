@@ -280,11 +280,11 @@ public class MainGameTests
 		Game.Run("key Escape");
 		Assert.False(menu.gameObject.activeSelf);
 
-		// 中断して保存 → 1 秒 21 まで遊んだ所として、タイトルのスタートから続きへ
+		// 中断して保存 → 1 秒 13 まで遊んだ所として、タイトルのスタートから続きへ
 		Game.Run("key Escape", "tap ClickSaveButton", "dialog 0", "wait 2");
 		Assert.Equal("Scene_Title(Clone)", Boot.ActiveScene().name);
 		Assert.True(GameSaveData.GetContinueFlg());
-		GameSaveData.SetSaveNowTime(1.21);
+		GameSaveData.SetSaveNowTime(1.13);
 		Game.Run("tap ClickStartButton");
 		Assert.Contains("dialog: 続きから / プレイしますか？", Screen);
 		Game.Run("dialog 0");
@@ -292,16 +292,18 @@ public class MainGameTests
 		AwaitTurn();
 		Assert.Equal(pos, Ruler.transform.position);
 		Assert.Equal(3, UnityEngine.Object.FindObjectsOfType<ChallengeStageObject>().Count(st => st.name.StartsWith("StageGroupEasy_")));
-		Assert.Contains("NowTimeText: 00:01.21", Screen);
+		Assert.Contains("NowTimeText: 00:01.13", Screen);
 		Assert.False(GameSaveData.GetContinueFlg());
 
-		// もう一度中断しても同じ時間（一日ずれない）、続けずにポーズからタイトルへ
+		// もう一度中断しても同じ時間（一日ずれない）、続きからゴールするとベストは表示と同じタイム
 		Game.Run("key Escape", "tap ClickSaveButton", "dialog 0", "wait 2");
-		Assert.Equal(1.21, GameSaveData.GetSaveNowTime());
+		Assert.Equal(1.13, GameSaveData.GetSaveNowTime());
 		Game.Run("tap ClickStartButton", "dialog 0");
 		AwaitMain();
 		AwaitTurn();
-		Game.Run("key Escape", "tap ClickTitleButton", "wait 2");
+		Game.Run("drag 320 500 320 300", "contact " + RULER + " StageGoal", "wait 3");
+		Assert.Equal(Main.GetNowTime(), TimeSpan.FromMilliseconds(Math.Round(GameSaveData.GetBestTime(GameSaveData.PlayMode.EASY) * 1000)).ToString(@"mm\:ss\.ff"));
+		Game.Run("tap ClickTitleButton", "wait 2");
 		Assert.Equal("Scene_Title(Clone)", Boot.ActiveScene().name);
 		Assert.False(GameSaveData.GetContinueFlg());
 		Assert.DoesNotContain("Exception", Game.Log.ToString());

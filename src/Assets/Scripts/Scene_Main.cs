@@ -410,7 +410,7 @@ public class Scene_Main : StateBaseClass {
 				// ゴールしていた場合
 				if(SingletonCustom<PlayerManager>.Instance.IsGoal()) {
 					double bestTime = 0.0f;
-					double nowTime = Math.Floor(ToRoundDown(stopWatch.ElapsedTimeSpan.TotalSeconds, 2) * 100) / 100;
+					double nowTime = Math.Round(ToRoundDown(stopWatch.ElapsedTimeSpan.TotalSeconds, 2) * 100) / 100;
 					
 					if(GameSaveData.GetPlayMode() != GameSaveData.PlayMode.CHALLENGE) {
 						bestTime = GameSaveData.GetBestTime(GameSaveData.GetPlayMode());
@@ -852,6 +852,6 @@ public class Scene_Main : StateBaseClass {
 	{
 	    double dCoef = System.Math.Pow(10, iDigits);
 
-	    return dValue > 0 ? System.Math.Floor(dValue * dCoef) / dCoef : System.Math.Ceiling(dValue * dCoef) / dCoef;
+	    return dValue > 0 ? System.Math.Floor(System.Math.Round(dValue * dCoef, 6)) / dCoef : System.Math.Ceiling(System.Math.Round(dValue * dCoef, 6)) / dCoef;
 	}
 }
