@@ -186,7 +186,7 @@ namespace RulerFlick
 
 			GameObject button = Wire.Prefab( "DialogButton" );
 			tk2dButtonController texture = (tk2dButtonController)Wire.Add( button, typeof(tk2dButtonController) );
-			texture.SetTartget( button );
+			texture.SetTarget( button );
 			texture.SetMessageName( "ClickButton" );
 			Tk2dDialogButton dialogButton = button.AddComponent<Tk2dDialogButton>();
 			dialogButton.mTexture = texture;

@@ -11,7 +11,7 @@ public class RulerFrameButton : MonoBehaviour {
 
 	private void Awake() {
 		mButton = GetComponent<tk2dButtonController> ();
-		mButton.SetTartget (gameObject);
+		mButton.SetTarget (gameObject);
 		mButton.SetMessageName ("ClickPuckFrame");
 	}
 

@@ -20,7 +20,7 @@ public class tk2dButtonController : tk2dSpriteController
 	//---------------------------------
 	// 押された時の送り先
 	//---------------------------------
-	public void SetTartget( GameObject _target )
+	public void SetTarget( GameObject _target )
 	{
 		Button.targetObject = _target;
 	}

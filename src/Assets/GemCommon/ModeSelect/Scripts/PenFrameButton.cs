@@ -22,7 +22,7 @@ public class PenFrameButton : MonoBehaviour
     void Awake()
     {
         mButton = GetComponent<tk2dButtonController>();
-        mButton.SetTartget(gameObject);
+        mButton.SetTarget(gameObject);
         mButton.SetMessageName("ClickPen");
     }
 
