@@ -2,16 +2,16 @@
 public class FontScalable : UnityEngine.MonoBehaviour {
     [UnityEngine.Range(1, 6)]
     public float fontScale = 1;
-    private UnityEngine.TextMesh tetxMesh;
+    private UnityEngine.TextMesh textMesh;
 
     void Start() {
-        tetxMesh = GetComponent<UnityEngine.TextMesh>();
+        textMesh = GetComponent<UnityEngine.TextMesh>();
     }
 
     void Update() {
-        int fontSize = UnityEngine.Mathf.Max(12, tetxMesh.fontSize);
-        tetxMesh.fontSize = fontSize;
+        int fontSize = UnityEngine.Mathf.Max(12, textMesh.fontSize);
+        textMesh.fontSize = fontSize;
         float characterSize = 12.8f / fontSize;
-    	tetxMesh.characterSize = characterSize * fontScale;
+    	textMesh.characterSize = characterSize * fontScale;
     }
 }
