@@ -4,7 +4,7 @@ public class GlobalCameraManager : SingletonCustom<GlobalCameraManager> {
 
     private int mScreenWidth;
     private int mScreenHeight;
-    private bool mSreenInitFlg;
+    private bool mScreenInitFlg;
 
     private UnityEngine.Rect mGlobalRect;
     public UnityEngine.Transform mLeftBottomAnchor;    //左下のアンカー
@@ -28,13 +28,13 @@ public class GlobalCameraManager : SingletonCustom<GlobalCameraManager> {
     /// <summary>
     /// 初期化
     /// </summary>
-    public void SetInit(int _width , int _heiht) {
-        if(mSreenInitFlg) {
+    public void SetInit(int _width , int _height) {
+        if(mScreenInitFlg) {
             return;
         }
         mScreenWidth = _width;
-        mScreenHeight = _heiht;
-        mSreenInitFlg = true;
+        mScreenHeight = _height;
+        mScreenInitFlg = true;
         ViewSetting();
     }
 
