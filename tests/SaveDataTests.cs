@@ -33,11 +33,11 @@ public class SaveDataTests
 	}
 
 	[Fact]
-	public void SerializableLoaddataHandsTheLoadedDataToTheCaller()
+	public void SerializableLoadDataHandsTheLoadedDataToTheCaller()
 	{
 		Serializable.SaveData("SER", new List<int> { 7, 8 });
 		List<int> loaded = null;
-		Serializable.Loaddata("SER", ref loaded);
+		Serializable.LoadData("SER", ref loaded);
 		Assert.Equal(new List<int> { 7, 8 }, loaded);
 	}
 }

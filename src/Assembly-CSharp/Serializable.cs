@@ -18,7 +18,7 @@ public class Serializable {
     //=============================
     //データの復元化
     //=============================
-    public static void Loaddata<T>(string _saveKey , ref T _saveData) {
+    public static void LoadData<T>(string _saveKey , ref T _saveData) {
         //データ復元処理
         mMemoryStream = new System.IO.MemoryStream(System.Convert.FromBase64String(UnityEngine.PlayerPrefs.GetString(_saveKey)));
         _saveData = (T)mBinaryFormatter.Deserialize(mMemoryStream);
