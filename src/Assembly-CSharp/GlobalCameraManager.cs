@@ -44,13 +44,13 @@ public class GlobalCameraManager : SingletonCustom<GlobalCameraManager> {
     private void ViewSetting() {
         mGlobalRect = new UnityEngine.Rect(0 , 0 , 1 , 1);
 
-        float widthRate = (float)mScreenWidth / STANDARD_RESOLUTION.x;
-        float heightRate = (float)mScreenHeight / STANDARD_RESOLUTION.y;
+        float widthRate = mScreenWidth / STANDARD_RESOLUTION.x;
+        float heightRate = mScreenHeight / STANDARD_RESOLUTION.y;
         float minRate = (widthRate <= heightRate) ? widthRate : heightRate;
         float newScreenWidth = STANDARD_RESOLUTION.x * minRate;
         float newScreenHeight = STANDARD_RESOLUTION.y * minRate;
-        float normalizeWidth = newScreenWidth / (float)mScreenWidth;
-        float normalizeHeight = newScreenHeight / (float)mScreenHeight;
+        float normalizeWidth = newScreenWidth / mScreenWidth;
+        float normalizeHeight = newScreenHeight / mScreenHeight;
 
         mGlobalRect = new UnityEngine.Rect((1.0f - normalizeWidth) * 0.5f , (1.0f - normalizeHeight) * 0.5f , normalizeWidth , normalizeHeight);
 
