@@ -29,7 +29,7 @@ public class TouchManager : SingletonCustom<TouchManager>
 			bool held = i == 0 ? Input.GetMouseButton( 0 ) : Input.touchCount > 1;
 			bool prevHeld = TouchFlg( i );
 			// 離した二本目の指はもう読めないので、最後の位置のまま
-			Vector3 pos = i == 0 ? ScreenToWorld( Input.mousePosition ) : held ? ScreenToWorld( (Vector3)Input.GetTouch( i ).position ) : mTouchPos[(int)TOUCH_TYPE.MAX, i];
+			Vector3 pos = i == 0 ? ScreenToWorld( Input.mousePosition ) : held ? ScreenToWorld( Input.GetTouch( i ).position ) : mTouchPos[(int)TOUCH_TYPE.MAX, i];
 
 			if( i == 0 ){
 				mMouseDeltaPos = ( held && prevHeld ) ? pos - mTouchPos[(int)TOUCH_TYPE.MAX, 0] : Vector3.zero;
