@@ -299,7 +299,7 @@ public class Scene_Title : StateBaseClass
 		GameSaveData.SetPlayMode( GameSaveData.PlayMode.CHALLENGE );
 
  		// チャレンジステージをセットする(学年と順序)
-		int[] difficultyData						= new int[] { UnityEngine.Random.Range( 0, 73 ), UnityEngine.Random.Range( 0, 73 ) };
+		int[] difficultyData						= new int[] { UnityEngine.Random.Range( 0, GameSaveData.MAX_SELECT_CHALLENGE_STAGE ), UnityEngine.Random.Range( 0, GameSaveData.MAX_SELECT_CHALLENGE_STAGE ) };
 		GameSaveData.SetChallengeStageData( difficultyData );
 		Scene_Main.SetChallengeStartFlg( false );
 
@@ -687,7 +687,7 @@ public class Scene_Title : StateBaseClass
 
 	private bool IsActiveChallenge()
 	{
-		if( 2 < SingletonCustom<NiftyNetwork>.Instance.returnServer.android )
+		if( Define.APP_VERSION_NO_ANDROID < SingletonCustom<NiftyNetwork>.Instance.returnServer.android )
 		{
 			RequestAppUpdate();
 			return false;
