@@ -173,12 +173,12 @@ public class Scene_Title : StateBaseClass
                 iTween.PARAM_LIST.TIME, 1f,
                 iTween.PARAM_LIST.DELAY, 0f));
 
-            this.StartCoroutine(_LinesObjScaling(1.25f));
+            this.StartCoroutine(_SchoolSeriesCheckScaling(1.25f));
 		}
 
 	}
 
-    private IEnumerator _LinesObjScaling(float _delay)
+    private IEnumerator _SchoolSeriesCheckScaling(float _delay)
     {
         yield return new WaitForSeconds(_delay);
 
