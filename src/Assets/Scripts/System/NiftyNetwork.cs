@@ -110,7 +110,7 @@ public class NiftyNetwork : SingletonCustom<NiftyNetwork>
 			ios				= 1;
 			state				= 0;
 			message		= string.Empty;
-			maxRanking	= MAX_PLAYED_STAGE_LIST;
+			maxRanking	= 100;
 			yesterdayRankNum	= -1;
 			banId		= string.Empty;
 		}
@@ -290,7 +290,7 @@ public class NiftyNetwork : SingletonCustom<NiftyNetwork>
 			stageId[i] = PlayerPrefs.GetString( "DEFINE_STAGE_ID_" + i, string.Empty );
 			if( stageId[i] == string.Empty )
 			{
-				stageId[i] = GenerateId(MAX_CHALLENGE_STAGE_SAVE_DAYS);
+				stageId[i] = GenerateId(10);
 				PlayerPrefs.SetString( "DEFINE_STAGE_ID_" + i, stageId[i] );
 			}
 		}
@@ -1070,9 +1070,9 @@ public class NiftyNetwork : SingletonCustom<NiftyNetwork>
 										returnGetRank.success = true;
 										returnGetRank.count = rankList.Count;
 										Debug.Log( "before_count:" + returnGetRank.count );
-										if( returnGetRank.count >= MAX_PLAYED_STAGE_LIST && returnGetRank.count < 200 )
+										if( returnGetRank.count >= 100 && returnGetRank.count < 200 )
 										{
-											returnGetRank.count = MAX_PLAYED_STAGE_LIST;
+											returnGetRank.count = 100;
 										}
 										else if( returnGetRank.count >= 200 && returnGetRank.count < 300 )
 										{
@@ -1342,9 +1342,9 @@ public class NiftyNetwork : SingletonCustom<NiftyNetwork>
 										returnGetRank.success = true;
 										returnGetRank.count = rankList.Count;
 										Debug.Log( "before_count:" + returnGetRank.count );
-										if( returnGetRank.count >= MAX_PLAYED_STAGE_LIST && returnGetRank.count < 200 )
+										if( returnGetRank.count >= 100 && returnGetRank.count < 200 )
 										{
-											returnGetRank.count = MAX_PLAYED_STAGE_LIST;
+											returnGetRank.count = 100;
 										}
 										else if( returnGetRank.count >= 200 && returnGetRank.count < 300 )
 										{
