@@ -187,14 +187,14 @@ public class NiftyNetwork : SingletonCustom<NiftyNetwork>
 			mismatch = false;
 			unsupport = false;
 			creatorId = string.Empty;
-			stageData = new int[2];
+			stageData = new int[MAX_CHALLENGE_STAGE];
 			state = 0;
 		}
 		public void InitIndex(int index)
 		{
 			success = false;
 			creatorId = PlayerPrefs.GetString(DEFINE_CREATOR_ID);
-			stageData = new int[2];
+			stageData = new int[MAX_CHALLENGE_STAGE];
 			state = 0;
 		}
 	}
@@ -585,7 +585,7 @@ public class NiftyNetwork : SingletonCustom<NiftyNetwork>
 												System.Collections.ArrayList regArray = new System.Collections.ArrayList();
 												challengeStage[NiftyNetwork.FIELD_DATE] = GetDateString( nowDateTime.AddDays(1 + i), true );
 												int no = 0;
-												for (int j = 0; j < 2; j++)
+												for (int j = 0; j < MAX_CHALLENGE_STAGE; j++)
 												{
 													// ランダムでステージ抽選
 													no = UnityEngine.Random.Range(0,GameSaveData.MAX_SELECT_CHALLENGE_STAGE);
@@ -1304,7 +1304,7 @@ public class NiftyNetwork : SingletonCustom<NiftyNetwork>
 						}
 						else
 						{
-							queryRank.WhereNotEqualTo( FIELD_DISTANCE, 0 );
+							queryRank.WhereNotEqualTo( FIELD_DISTANCE, DEFAULT_DISTANCE );
 							queryRank.OrderByDescending( FIELD_DISTANCE );
 						}
 						queryRank.AddAscendingOrder( "updateDate" );
@@ -1406,7 +1406,7 @@ public class NiftyNetwork : SingletonCustom<NiftyNetwork>
 										accessFlg = false;
 										return;
 									}
-									else if( playMode == GameSaveData.PlayMode.ENDLESS && myRank.distance == 0 )
+									else if( playMode == GameSaveData.PlayMode.ENDLESS && myRank.distance == DEFAULT_DISTANCE )
 									{
 										if (autoHide)
 										{
@@ -1476,7 +1476,7 @@ public class NiftyNetwork : SingletonCustom<NiftyNetwork>
 									}
 									else
 									{
-										queryMyRank.WhereNotEqualTo( FIELD_DISTANCE, 0 );
+										queryMyRank.WhereNotEqualTo( FIELD_DISTANCE, DEFAULT_DISTANCE );
 										queryMyRank.WhereGreaterThan( FIELD_DISTANCE, myRank.distance );
 									}
 
