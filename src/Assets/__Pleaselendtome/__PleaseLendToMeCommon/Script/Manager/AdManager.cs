@@ -794,8 +794,8 @@ public class AdManager : MonoBehaviour
 	{
 		if (!isNoPointVideoAd) {
 			// ポイント100加算
-			GameSaveData.AddRulerPoint(100);
-			SingletonCustom<CutInManager>.Instance.ShowCutIn (100);
+			GameSaveData.AddRulerPoint(Define.POINT_MOVIE_AD);
+			SingletonCustom<CutInManager>.Instance.ShowCutIn (Define.POINT_MOVIE_AD);
 			// ビデオ広告の投下済みフラグをtrueにする
 			PlayerPrefs.SetInt("MOVIE_AD_FLG",1);
 			DateTime dt = DateTime.Now;
@@ -869,7 +869,7 @@ public class AdManager : MonoBehaviour
 		if(PlayerPrefs.GetInt("MOVIE_AD_FLG") == 1)
 		{
 			DateTime dt = System.DateTime.FromBinary(Convert.ToInt64(PlayerPrefs.GetString("MOVIE_AD_SAVE_TIME")));
-			if((System.DateTime.Now - dt).TotalSeconds >= 60)
+			if((System.DateTime.Now - dt).TotalSeconds >= Define.MOVIE_TIME_SPAN)
 			{
 				PlayerPrefs.SetInt("MOVIE_AD_FLG",0);
 				PlayerPrefs.Save();
@@ -990,7 +990,7 @@ public class AdManager : MonoBehaviour
 
         // sukima
         if (SingletonCustom<SceneManager>.Instance.CheckNowScene(SceneManager.SCENE_TYPE.RULER_SELECT)) {
-			SingletonCustom<AudioManager>.Instance.BgmPlay (AudioManager.BGM_INDEX.TITLE, true, 0.0f, 0.4f, 1.0f);
+			SingletonCustom<AudioManager>.Instance.BgmPlay (AudioManager.BGM_INDEX.TITLE, true, 0.0f, Define.BGM_VOLUME, 1.0f);
 		}
 		if (mTapjoyVideoComplete) {
 			CompleteVideoAd ();
@@ -1072,7 +1072,7 @@ public class AdManager : MonoBehaviour
 		mTapjoyViewIsShowing = false;
         // sukima
         if (SingletonCustom<SceneManager>.Instance.CheckNowScene(SceneManager.SCENE_TYPE.RULER_SELECT)) {
-			SingletonCustom<AudioManager>.Instance.BgmPlay (AudioManager.BGM_INDEX.TITLE, true, 0.0f, 0.4f, 1.0f);
+			SingletonCustom<AudioManager>.Instance.BgmPlay (AudioManager.BGM_INDEX.TITLE, true, 0.0f, Define.BGM_VOLUME, 1.0f);
 		}
 		if (mTapjoyVideoComplete) {
 			CompleteVideoAd ();
