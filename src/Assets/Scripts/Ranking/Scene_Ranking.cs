@@ -126,7 +126,7 @@ public class Scene_Ranking : MonoBehaviour
 
 		endlessScoreText.text = GameSaveData.GetEndlessMaxScore().ToString();
 
-		challengeTimeText.text = (SingletonCustom<NiftyNetwork>.Instance.GetNowChallengeRecord());
+		challengeTimeText.text = SingletonCustom<NiftyNetwork>.Instance.GetNowChallengeRecord();
 
         AdManager.Instance.ShowInterstitial(AdManager.INTERSTITIAL_TYPE.RESULT);
         AdManager.Instance.ShowBanner(AdManager.BANNER_POS.BOTTOM, true);
