@@ -1948,8 +1948,8 @@ public class NiftyNetwork : SingletonCustom<NiftyNetwork>
 		{
 			registeredFlg = true;
 		}
-		DateTime clockTime = DateTime.Parse( date );
-		nextDay = new DateTime( clockTime.Year, clockTime.Month, clockTime.Day );
+		DateTime dateTime = DateTime.Parse( date );
+		nextDay = new DateTime( dateTime.Year, dateTime.Month, dateTime.Day );
 		nextDay = nextDay.AddDays( 1 );
 	}
 
