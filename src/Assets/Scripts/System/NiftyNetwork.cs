@@ -110,7 +110,7 @@ public class NiftyNetwork : SingletonCustom<NiftyNetwork>
 			ios				= 1;
 			state				= 0;
 			message		= string.Empty;
-			maxRanking	= MAX_PLAYED_STAGE_LIST;
+			maxRanking	= 100;
 			yesterdayRankNum	= -1;
 			banId		= string.Empty;
 		}
@@ -187,14 +187,14 @@ public class NiftyNetwork : SingletonCustom<NiftyNetwork>
 			mismatch = false;
 			unsupport = false;
 			creatorId = string.Empty;
-			stageData = new int[2];
+			stageData = new int[MAX_CHALLENGE_STAGE];
 			state = 0;
 		}
 		public void InitIndex(int index)
 		{
 			success = false;
 			creatorId = PlayerPrefs.GetString(DEFINE_CREATOR_ID);
-			stageData = new int[2];
+			stageData = new int[MAX_CHALLENGE_STAGE];
 			state = 0;
 		}
 	}
@@ -290,7 +290,7 @@ public class NiftyNetwork : SingletonCustom<NiftyNetwork>
 			stageId[i] = PlayerPrefs.GetString( "DEFINE_STAGE_ID_" + i, string.Empty );
 			if( stageId[i] == string.Empty )
 			{
-				stageId[i] = GenerateId(MAX_CHALLENGE_STAGE_SAVE_DAYS);
+				stageId[i] = GenerateId(10);
 				PlayerPrefs.SetString( "DEFINE_STAGE_ID_" + i, stageId[i] );
 			}
 		}
@@ -585,7 +585,7 @@ public class NiftyNetwork : SingletonCustom<NiftyNetwork>
 												System.Collections.ArrayList regArray = new System.Collections.ArrayList();
 												challengeStage[NiftyNetwork.FIELD_DATE] = GetDateString( nowDateTime.AddDays(1 + i), true );
 												int no = 0;
-												for (int j = 0; j < 2; j++)
+												for (int j = 0; j < MAX_CHALLENGE_STAGE; j++)
 												{
 													// ランダムでステージ抽選
 													no = UnityEngine.Random.Range(0,GameSaveData.MAX_SELECT_CHALLENGE_STAGE);
@@ -1070,9 +1070,9 @@ public class NiftyNetwork : SingletonCustom<NiftyNetwork>
 										returnGetRank.success = true;
 										returnGetRank.count = rankList.Count;
 										Debug.Log( "before_count:" + returnGetRank.count );
-										if( returnGetRank.count >= MAX_PLAYED_STAGE_LIST && returnGetRank.count < 200 )
+										if( returnGetRank.count >= 100 && returnGetRank.count < 200 )
 										{
-											returnGetRank.count = MAX_PLAYED_STAGE_LIST;
+											returnGetRank.count = 100;
 										}
 										else if( returnGetRank.count >= 200 && returnGetRank.count < 300 )
 										{
@@ -1304,7 +1304,7 @@ public class NiftyNetwork : SingletonCustom<NiftyNetwork>
 						}
 						else
 						{
-							queryRank.WhereNotEqualTo( FIELD_DISTANCE, 0 );
+							queryRank.WhereNotEqualTo( FIELD_DISTANCE, DEFAULT_DISTANCE );
 							queryRank.OrderByDescending( FIELD_DISTANCE );
 						}
 						queryRank.AddAscendingOrder( "updateDate" );
@@ -1342,9 +1342,9 @@ public class NiftyNetwork : SingletonCustom<NiftyNetwork>
 										returnGetRank.success = true;
 										returnGetRank.count = rankList.Count;
 										Debug.Log( "before_count:" + returnGetRank.count );
-										if( returnGetRank.count >= MAX_PLAYED_STAGE_LIST && returnGetRank.count < 200 )
+										if( returnGetRank.count >= 100 && returnGetRank.count < 200 )
 										{
-											returnGetRank.count = MAX_PLAYED_STAGE_LIST;
+											returnGetRank.count = 100;
 										}
 										else if( returnGetRank.count >= 200 && returnGetRank.count < 300 )
 										{
@@ -1406,7 +1406,7 @@ public class NiftyNetwork : SingletonCustom<NiftyNetwork>
 										accessFlg = false;
 										return;
 									}
-									else if( playMode == GameSaveData.PlayMode.ENDLESS && myRank.distance == 0 )
+									else if( playMode == GameSaveData.PlayMode.ENDLESS && myRank.distance == DEFAULT_DISTANCE )
 									{
 										if (autoHide)
 										{
@@ -1476,7 +1476,7 @@ public class NiftyNetwork : SingletonCustom<NiftyNetwork>
 									}
 									else
 									{
-										queryMyRank.WhereNotEqualTo( FIELD_DISTANCE, 0 );
+										queryMyRank.WhereNotEqualTo( FIELD_DISTANCE, DEFAULT_DISTANCE );
 										queryMyRank.WhereGreaterThan( FIELD_DISTANCE, myRank.distance );
 									}
 
@@ -1948,8 +1948,8 @@ public class NiftyNetwork : SingletonCustom<NiftyNetwork>
 		{
 			registeredFlg = true;
 		}
-		DateTime clockTime = DateTime.Parse( date );
-		nextDay = new DateTime( clockTime.Year, clockTime.Month, clockTime.Day );
+		DateTime dateTime = DateTime.Parse( date );
+		nextDay = new DateTime( dateTime.Year, dateTime.Month, dateTime.Day );
 		nextDay = nextDay.AddDays( 1 );
 	}
 
