@@ -219,9 +219,9 @@ public class StageManager :  MonoBehaviour {
 						createStage.gameObject.transform.parent = gameObject.transform;
 						mStageObject[i] = createStage.GetComponent<ChallengeStageObject>();
 						mStageObject[i].SetStageNo(PlayerPrefs.GetInt("SAVE_STAGE_NO" + i,0));
-						if(((GameObject)mStageObject[i].gameObject).name.StartsWith("StageGroup")){
+						if(mStageObject[i].gameObject.name.StartsWith("StageGroup")){
 							mStageObject[i].SetStageType(ChallengeStageObject.STAGE_TYPE.NORMAL);
-						}else if(((GameObject)mStageObject[i].gameObject).name.StartsWith("BetWeenStage")){
+						}else if(mStageObject[i].gameObject.name.StartsWith("BetWeenStage")){
 							mStageObject[i].SetStageType(ChallengeStageObject.STAGE_TYPE.BETWEEN);
 						}else{
 							mStageObject[i].SetStageType(ChallengeStageObject.STAGE_TYPE.NORMAL);
@@ -323,10 +323,10 @@ public class StageManager :  MonoBehaviour {
 					//すぐ前のステージに並べて表示
 					CalcManager.mCalcFloat = createStage.transform.position.z - mStageObject[4].GetStartAnchor().position.z;
 					createStage.transform.position = new Vector3(mStageObject[3].transform.position.x,mStageObject[3].transform.position.y,mStageObject[3].GetEndAnchor().position.z + CalcManager.mCalcFloat + STAGE_CREATE_INTERVAL);
-					if(((GameObject)mStageObject[4].gameObject).name.StartsWith("StageGroup")){
+					if(mStageObject[4].gameObject.name.StartsWith("StageGroup")){
 						mStageObject[4].SetStageNo(mCreateStageNo);
 						mStageObject[4].SetStageType(ChallengeStageObject.STAGE_TYPE.NORMAL);
-					}else if(((GameObject)mStageObject[4].gameObject).name.StartsWith("BetWeenStage")){
+					}else if(mStageObject[4].gameObject.name.StartsWith("BetWeenStage")){
 						CalcManager.mCalcInt = mCreateBetweenStageNo - 1;
 						if(CalcManager.mCalcInt < 0){
 							CalcManager.mCalcInt = 3;
@@ -357,10 +357,10 @@ public class StageManager :  MonoBehaviour {
 						//すぐ前のステージに並べて表示
 						CalcManager.mCalcFloat = createStage2.transform.position.z - mStageObject[4].GetStartAnchor().position.z;
 						createStage2.transform.position = new Vector3(mStageObject[3].transform.position.x,mStageObject[3].transform.position.y,mStageObject[3].GetEndAnchor().position.z + CalcManager.mCalcFloat + STAGE_CREATE_INTERVAL);
-						if(((GameObject)mStageObject[4].gameObject).name.StartsWith("StageGroup")){
+						if(mStageObject[4].gameObject.name.StartsWith("StageGroup")){
 							mStageObject[4].SetStageNo(mCreateStageNo);
 							mStageObject[4].SetStageType(ChallengeStageObject.STAGE_TYPE.NORMAL);
-						}else if(((GameObject)mStageObject[4].gameObject).name.StartsWith("BetWeenStage")){
+						}else if(mStageObject[4].gameObject.name.StartsWith("BetWeenStage")){
 							CalcManager.mCalcInt = mCreateBetweenStageNo - 1;
 							if(CalcManager.mCalcInt < 0){
 								CalcManager.mCalcInt = 3;
