@@ -130,7 +130,7 @@ public class Scene_Main : StateBaseClass {
 				stopWatch = new StopWatchWithOffset();
 			} else {
 				DateTime counter = new DateTime(0);
-				counter = counter.AddMilliseconds(Math.Round((double)GameSaveData.GetSaveNowTime() * 1000));
+				counter = counter.AddMilliseconds(Math.Round(GameSaveData.GetSaveNowTime() * 1000));
 				
 				TimeSpan timeSpan = new TimeSpan(counter.Day - 1,counter.Hour,counter.Minute,counter.Second,counter.Millisecond);
 				
