@@ -274,8 +274,7 @@ public class StageManager :  MonoBehaviour {
 					createStage.gameObject.transform.localPosition = new Vector3(0,-2.2f,0);
 				}else{
 					float startOffset = createStage.transform.position.z - mStageObject[i].GetStartAnchor().position.z;
-					float interval = 2f;
-					createStage.transform.position = new Vector3(mStageObject[i-1].transform.position.x,mStageObject[i-1].transform.position.y,mStageObject[i-1].GetEndAnchor().position.z + startOffset + interval);
+					createStage.transform.position = new Vector3(mStageObject[i-1].transform.position.x,mStageObject[i-1].transform.position.y,mStageObject[i-1].GetEndAnchor().position.z + startOffset + STAGE_CREATE_INTERVAL);
 					
 				}
 				
