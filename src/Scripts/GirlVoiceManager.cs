@@ -153,7 +153,7 @@ public class GirlVoiceManager :  SingletonCustom<GirlVoiceManager>  {
 			return;
 		}
 		
-		if (( (int)_voiceIndex < 10 )&&( (int)_girlMode < voiceList.Length )&&( (int)_girlMode >= 0 ))
+		if (( (int)_voiceIndex < (int)VOICE_INDEX.MAX_NUM )&&( (int)_girlMode < voiceList.Length )&&( (int)_girlMode >= 0 ))
 		{
 			//	つよさ
 			voiceList[(int)_girlMode].voiceSource[(int)(_voiceIndex)].volume = _volume;
@@ -178,7 +178,7 @@ public class GirlVoiceManager :  SingletonCustom<GirlVoiceManager>  {
 		VOICE_INDEX	_voiceIndex
 	)
 	{
-		if (( (int)_voiceIndex < 10 )&&( (int)_girlMode < voiceList.Length )&&( (int)_girlMode >= 0 ))
+		if (( (int)_voiceIndex < (int)VOICE_INDEX.MAX_NUM )&&( (int)_girlMode < voiceList.Length )&&( (int)_girlMode >= 0 ))
 		{
 			voiceList[(int)_girlMode].voiceSource[(int)(_voiceIndex)].audio.Stop();
 		}
@@ -194,7 +194,7 @@ public class GirlVoiceManager :  SingletonCustom<GirlVoiceManager>  {
 		VOICE_INDEX	_voiceIndex
 	)
 	{
-		if (( (int)_voiceIndex < 10 )&&( (int)_girlMode < voiceList.Length )&&( (int)_girlMode >= 0 ))
+		if (( (int)_voiceIndex < (int)VOICE_INDEX.MAX_NUM )&&( (int)_girlMode < voiceList.Length )&&( (int)_girlMode >= 0 ))
 		{
 			return voiceList[(int)_girlMode].voiceSource[(int)(_voiceIndex)].isPlaying;
 		}
@@ -234,7 +234,7 @@ public class GirlVoiceManager :  SingletonCustom<GirlVoiceManager>  {
 
 	public void ChangePitch( GameSaveData.PlayMode _girlMode, VOICE_INDEX _voiceIndex, float _pitch )
 	{
-		if (( (int)_voiceIndex < 10 )&&( (int)_girlMode < voiceList.Length )&&( (int)_girlMode >= 0 ))
+		if (( (int)_voiceIndex < (int)VOICE_INDEX.MAX_NUM )&&( (int)_girlMode < voiceList.Length )&&( (int)_girlMode >= 0 ))
 		{
 			voiceList[(int)_girlMode].voiceSource[(int)(_voiceIndex)].pitch = _pitch;
 		}
