@@ -21,7 +21,7 @@ public class ChallengeRakugaki : MonoBehaviour {
 		if(isRockRotate){
 			return;
 		}
-		float rot = Random.Range(-10,ROTATE_RAN);
+		float rot = Random.Range(-ROTATE_RAN,ROTATE_RAN);
 		transform.rotation = Quaternion.Euler(transform.eulerAngles + new Vector3(0,rot,0));
 	}
 
