@@ -832,7 +832,7 @@ public class PlayerManager : SingletonCustom<PlayerManager> {
 		//移動値から軌道線のベクトルを求める
 
 		mGuideLineColorTime	+= Time.deltaTime;
-		mGuideLineColor.a	= RE_ENEMY_PROBABLY + Mathf.Abs(Mathf.Cos(mGuideLineColorTime * 2.0f)) * 0.6f;
+		mGuideLineColor.a	= 0.2f + Mathf.Abs(Mathf.Cos(mGuideLineColorTime * 2.0f)) * 0.6f;
 		mGuideLineColor.a	= 0.0f;
 		mGuideLine.SetColors(mGuideLineColor, mGuideLineColor);
 		mGuideLineRefraction.SetColors(mGuideLineColor, mGuideLineColor * 0.0f);
@@ -998,7 +998,7 @@ public class PlayerManager : SingletonCustom<PlayerManager> {
 				mPuckArrow.ColorG	= 0.5f;
 				mPuckArrow.ColorR	= 0.5f;
 			}else{
-				mPuckArrow.ColorB	= CANCEL_POWER;
+				mPuckArrow.ColorB	= 0.3f;
 				mPuckArrow.ColorG	= 1.0f;
 				mPuckArrow.ColorR	= 0.1f;
 			}
