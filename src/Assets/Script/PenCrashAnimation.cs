@@ -35,8 +35,7 @@ public class PenCrashAnimation : SingletonCustom<PenCrashAnimation> {
 		if( penDestroyFlg && penObj != null ) {
 			foreach( Transform child in penObj.transform ) {
 				child.gameObject.renderer.material.color -= new Color( 0, 0, 0, 0.08f );
-				Color tempColor = child.gameObject.renderer.material.color;
-				if( tempColor.a <= 0 ) {
+				if( child.gameObject.renderer.material.color.a <= 0 ) {
 					Destroy( penObj );
 					penDestroyFlg = false;
 				}
