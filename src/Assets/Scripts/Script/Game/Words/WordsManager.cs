@@ -92,11 +92,10 @@ public class WordsManager : SingletonCustom<WordsManager>
                 CancelInvoke("DestroyGirlMessage");
             }
 
-            PhoneMessageScript obj = girlMessageObj;
             Vector3 createPos = girlMsgInitAnchor.position;
             Vector3 stopPos = girlMsgInitAnchor.position;
             stopPos.y += 150.0f;
-            msgGirlObj = (PhoneMessageScript)Instantiate(obj, createPos, Quaternion.identity);
+            msgGirlObj = (PhoneMessageScript)Instantiate(girlMessageObj, createPos, Quaternion.identity);
             msgGirlObj.transform.parent = transform;
             msgGirlObj.ChangeText(_message);
             msgGirlObj.ScaleBack(1);
@@ -117,11 +116,10 @@ public class WordsManager : SingletonCustom<WordsManager>
                 CancelInvoke("DestroyMyMessage");
             }
 
-            PhoneMessageScript obj = myMessageObj;
             Vector3 createPos = myMsgInitAnchor.position;
             Vector3 stopPos = myMsgInitAnchor.position;
             stopPos.y += 150.0f;
-            msgMyObj = (PhoneMessageScript)Instantiate(obj, createPos, Quaternion.identity);
+            msgMyObj = (PhoneMessageScript)Instantiate(myMessageObj, createPos, Quaternion.identity);
             msgMyObj.transform.parent = transform;
             msgMyObj.ChangeText(_message);
             msgMyObj.ScaleBack(1);
