@@ -309,7 +309,7 @@ public class PlayerManager : SingletonCustom<PlayerManager> {
 				}
 
 				//デバッグ用
-				DebugDayo();
+				DebugReturnFallenRuler();
 
 				/*タッチ感知後の定規の操作*/
 				if(mRuler[i].IsStandby() && PlayerPrefs.GetInt("ISCUTIN_FLG") == 0){
@@ -1235,7 +1235,7 @@ public class PlayerManager : SingletonCustom<PlayerManager> {
 		}
 	}
 
-	void DebugDayo(){
+	void DebugReturnFallenRuler(){
 		if(DebugFlg){
 			if(mRuler[0].transform.position.y < (mRulerDefPos.y - 5.0f)){
 				mRuler[0].transform.position 	= prevRulerPos;
