@@ -559,7 +559,7 @@ public class PlayerManager : SingletonCustom<PlayerManager> {
 		}
 
 		//一番下に位置した定規を探す
-		int dowerRulerNo			= -1;
+		int lowestRulerNo			= -1;
 		float hitColPosY			= 9999;
 
 		for(int i = 0 ; i < mPlayerNum; ++i){
@@ -580,7 +580,7 @@ public class PlayerManager : SingletonCustom<PlayerManager> {
 							if(eraserPosYDiff > colPosDiff && colPosYDiff > rulerPosDiff){
 
 								hitColPosY			= mRuler[i].transform.position.y;
-								dowerRulerNo		= i;
+								lowestRulerNo		= i;
 							}
 						}
 					}
@@ -589,7 +589,7 @@ public class PlayerManager : SingletonCustom<PlayerManager> {
 		}
 
 		//エレベーター方式は使用しない
-		if(dowerRulerNo == -1){
+		if(lowestRulerNo == -1){
 			for(int i = 0; i < mPlayerNum; i++){
 				//各プレイヤーのターンでの定規に乗った定規の数を初期化
 				mRideEraserNum[i]				= 0;
@@ -620,9 +620,9 @@ public class PlayerManager : SingletonCustom<PlayerManager> {
 
 			//一個前の定規も考慮する
 			if(mBeforeRideFlg){
-				if(dowerRulerNo == before_ride_turn){				//前のターンで一番下の定規が現在の一番下の定規と同じ
+				if(lowestRulerNo == before_ride_turn){				//前のターンで一番下の定規が現在の一番下の定規と同じ
 					Debug.Log("前のターンで一番下の定規が現在の一番下の定規と同じ");
-					mNowTurn = dowerRulerNo;
+					mNowTurn = lowestRulerNo;
 					mRideEraserNum[mNowTurn]++;
 				}else{
 					Debug.Log("前のターンの一番下の定規が現在の一番下の定規と違うとき");
@@ -657,20 +657,20 @@ public class PlayerManager : SingletonCustom<PlayerManager> {
 							before_ride_turn = beforeRulerNo;
 						}else{
 							Debug.Log("○前の定規がすでに乗っていないので、通常通り一番下の定規に変更");
-							mNowTurn = dowerRulerNo;
+							mNowTurn = lowestRulerNo;
 							mRideEraserNum[mNowTurn]++;
-							before_ride_turn = dowerRulerNo;
+							before_ride_turn = lowestRulerNo;
 						}
 					}else{
-						mNowTurn = dowerRulerNo;
+						mNowTurn = lowestRulerNo;
 						mRideEraserNum[mNowTurn]++;
-						before_ride_turn = dowerRulerNo;
+						before_ride_turn = lowestRulerNo;
 					}
 				}
 			}else{
-				mNowTurn = dowerRulerNo;
+				mNowTurn = lowestRulerNo;
 				mRideEraserNum[mNowTurn]++;
-				before_ride_turn = dowerRulerNo;
+				before_ride_turn = lowestRulerNo;
 			}
 
 			for(int i = 0; i < mPlayerNum; i++){
