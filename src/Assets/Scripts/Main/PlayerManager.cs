@@ -309,7 +309,7 @@ public class PlayerManager : SingletonCustom<PlayerManager> {
 				}
 
 				//デバッグ用
-				DebugDayo();
+				DebugReturnFallenRuler();
 
 				/*タッチ感知後の定規の操作*/
 				if(mRuler[i].IsStandby() && PlayerPrefs.GetInt("ISCUTIN_FLG") == 0){
@@ -559,7 +559,7 @@ public class PlayerManager : SingletonCustom<PlayerManager> {
 		}
 
 		//一番下に位置した定規を探す
-		int dowerRulerNo			= -1;
+		int lowestRulerNo			= -1;
 		float hitColPosY			= 9999;
 
 		for(int i = 0 ; i < mPlayerNum; ++i){
@@ -580,7 +580,7 @@ public class PlayerManager : SingletonCustom<PlayerManager> {
 							if(eraserPosYDiff > colPosDiff && colPosYDiff > rulerPosDiff){
 
 								hitColPosY			= mRuler[i].transform.position.y;
-								dowerRulerNo		= i;
+								lowestRulerNo		= i;
 							}
 						}
 					}
@@ -589,7 +589,7 @@ public class PlayerManager : SingletonCustom<PlayerManager> {
 		}
 
 		//エレベーター方式は使用しない
-		if(dowerRulerNo == -1){
+		if(lowestRulerNo == -1){
 			for(int i = 0; i < mPlayerNum; i++){
 				//各プレイヤーのターンでの定規に乗った定規の数を初期化
 				mRideEraserNum[i]				= 0;
@@ -620,9 +620,9 @@ public class PlayerManager : SingletonCustom<PlayerManager> {
 
 			//一個前の定規も考慮する
 			if(mBeforeRideFlg){
-				if(dowerRulerNo == before_ride_turn){				//前のターンで一番下の定規が現在の一番下の定規と同じ
+				if(lowestRulerNo == before_ride_turn){				//前のターンで一番下の定規が現在の一番下の定規と同じ
 					Debug.Log("前のターンで一番下の定規が現在の一番下の定規と同じ");
-					mNowTurn = dowerRulerNo;
+					mNowTurn = lowestRulerNo;
 					mRideEraserNum[mNowTurn]++;
 				}else{
 					Debug.Log("前のターンの一番下の定規が現在の一番下の定規と違うとき");
@@ -657,20 +657,20 @@ public class PlayerManager : SingletonCustom<PlayerManager> {
 							before_ride_turn = beforeRulerNo;
 						}else{
 							Debug.Log("○前の定規がすでに乗っていないので、通常通り一番下の定規に変更");
-							mNowTurn = dowerRulerNo;
+							mNowTurn = lowestRulerNo;
 							mRideEraserNum[mNowTurn]++;
-							before_ride_turn = dowerRulerNo;
+							before_ride_turn = lowestRulerNo;
 						}
 					}else{
-						mNowTurn = dowerRulerNo;
+						mNowTurn = lowestRulerNo;
 						mRideEraserNum[mNowTurn]++;
-						before_ride_turn = dowerRulerNo;
+						before_ride_turn = lowestRulerNo;
 					}
 				}
 			}else{
-				mNowTurn = dowerRulerNo;
+				mNowTurn = lowestRulerNo;
 				mRideEraserNum[mNowTurn]++;
-				before_ride_turn = dowerRulerNo;
+				before_ride_turn = lowestRulerNo;
 			}
 
 			for(int i = 0; i < mPlayerNum; i++){
@@ -832,7 +832,7 @@ public class PlayerManager : SingletonCustom<PlayerManager> {
 		//移動値から軌道線のベクトルを求める
 
 		mGuideLineColorTime	+= Time.deltaTime;
-		mGuideLineColor.a	= RE_ENEMY_PROBABLY + Mathf.Abs(Mathf.Cos(mGuideLineColorTime * 2.0f)) * 0.6f;
+		mGuideLineColor.a	= 0.2f + Mathf.Abs(Mathf.Cos(mGuideLineColorTime * 2.0f)) * 0.6f;
 		mGuideLineColor.a	= 0.0f;
 		mGuideLine.SetColors(mGuideLineColor, mGuideLineColor);
 		mGuideLineRefraction.SetColors(mGuideLineColor, mGuideLineColor * 0.0f);
@@ -998,7 +998,7 @@ public class PlayerManager : SingletonCustom<PlayerManager> {
 				mPuckArrow.ColorG	= 0.5f;
 				mPuckArrow.ColorR	= 0.5f;
 			}else{
-				mPuckArrow.ColorB	= CANCEL_POWER;
+				mPuckArrow.ColorB	= 0.3f;
 				mPuckArrow.ColorG	= 1.0f;
 				mPuckArrow.ColorR	= 0.1f;
 			}
@@ -1235,7 +1235,7 @@ public class PlayerManager : SingletonCustom<PlayerManager> {
 		}
 	}
 
-	void DebugDayo(){
+	void DebugReturnFallenRuler(){
 		if(DebugFlg){
 			if(mRuler[0].transform.position.y < (mRulerDefPos.y - 5.0f)){
 				mRuler[0].transform.position 	= prevRulerPos;
